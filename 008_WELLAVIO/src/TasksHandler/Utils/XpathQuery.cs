@@ -1,0 +1,57 @@
+using System;
+using System.Collections.Generic;
+using System.Security;
+
+namespace WELLAVIO.TasksHandler.Utils
+{
+    /// <summary>
+    /// Builds an XPath from a format string, XML-escaping each argument before it is inserted.
+    /// </summary>
+    public class XPathQuery
+    {
+        #region Private Fields
+        String m_Query;
+        #endregion Private Fields
+
+        #region Conversion operators
+        public static implicit operator string(XPathQuery query)
+        {
+            return query.ToString();
+        }
+
+        public static implicit operator XPathQuery(string query)
+        {
+            return new XPathQuery(query);
+        }
+        #endregion Conversion operators
+
+        #region Constructors
+        /// <summary>
+        /// Only the arguments are escaped, never the format. For example, an argument of a'b
+        /// becomes a&amp;apos;b, so a quote in a value cannot end a quoted literal in the format.
+        /// </summary>
+        public XPathQuery(string format, params string[] args)
+        {
+            List<String> args2 = new List<string>(args.Length);
+            foreach (string arg in args)
+                args2.Add(SecureArgument(arg));
+
+            m_Query = string.Format(format, args2.ToArray());
+        }
+        #endregion Constructors
+
+        #region Private Methods
+        private string SecureArgument(string toSecure)
+        {
+            return SecurityElement.Escape(toSecure);
+        }
+        #endregion Private Methods
+
+        #region Overrides
+        public override string ToString()
+        {
+            return m_Query;
+        }
+        #endregion Overrides
+    }
+}
