@@ -3,8 +3,8 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
-using WELLAVIO.TasksHandler.Core;
-using WELLAVIO.TasksHandler.Utils;
+using WELLAVIO.Core;
+using WELLAVIO.Utils;
 using log4net;
 using log4net.Config;
 using log4net.Layout;
@@ -28,6 +28,13 @@ namespace Launcher
             log4net.LogicalThreadContext.Properties["ContextId"] = "Thread_Main";
 
             Log.Info("Command Line Program started");
+
+            // Same settings, defaults and {ApplicationPath} expansion as the main window.
+            XmlParameters config = XmlParameters.Get("Config.xml");
+            MainConfig.TasksFolder = AdaptSettingPath(config.Get<string>("TasksDirectory/@value", Path.Combine(MainConfig.ApplicationPath, "Tasks")));
+            MainConfig.TempFolder = AdaptSettingPath(config.Get<string>("TempDirectory/@value", Path.Combine(MainConfig.ApplicationPath, "Tmp")));
+            MainConfig.TaskPluginsFolder = AdaptSettingPath(config.Get<string>("TaskPluginsDirectory/@value", Path.Combine(MainConfig.ApplicationPath, "TaskPlugins")));
+
             if (args.Length == 0)
             {
                 Log.Error("No argument given");
@@ -74,6 +81,11 @@ namespace Launcher
             else
                 Console.WriteLine("Output is not displayable");
             Log.Info("Command Line Program finished");
+        }
+
+        static string AdaptSettingPath(string path)
+        {
+            return path.StartsWith("{ApplicationPath}") ? path.Replace("{ApplicationPath}", MainConfig.ApplicationPath) : path;
         }
     }
 }

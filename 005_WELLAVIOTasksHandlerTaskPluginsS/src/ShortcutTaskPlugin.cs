@@ -3,7 +3,8 @@ using System.ComponentModel.Composition;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
-using WELLAVIO.TasksHandler.Utils;
+using WELLAVIO.TaskPluginBase;
+using WELLAVIO.Utils;
 using log4net;
 
 namespace WELLAVIO.TasksHandler.TaskPlugins.ShortcutTask
@@ -18,6 +19,7 @@ namespace WELLAVIO.TasksHandler.TaskPlugins.ShortcutTask
     [ExportMetadata("PluginSummary", "Plugin to gain access to files that should not be accessible (are not subfolders of the root of the WebServer)."
         + " Returns the content directly as t would have been at the place of the file")]
     [ExportMetadata("TaskExtensions", "shortcuttask")]
+    [ExportMetadata("HasTaskEditor", true)]
     public class ShortcutTaskPlugin
         : ITaskPlugin, ITaskPluginEditor
     {
@@ -61,7 +63,7 @@ namespace WELLAVIO.TasksHandler.TaskPlugins.ShortcutTask
         {
             Log.DebugFormat("Init task '{0}'", task.FullPath);
 
-            ConfigReader = XmlParameters.GetReader(task);
+            ConfigReader = ReadTask(task.FullPath);
 
             return true;
         }
@@ -107,9 +109,9 @@ namespace WELLAVIO.TasksHandler.TaskPlugins.ShortcutTask
             return new EditionControl();
         }
 
-        public TaskSaveResult Save(UserControl editorControl, global::WELLAVIO.TasksHandler.Utils.Task task)
+        public TaskSaveResult Save(UserControl editorControl, string taskPath)
         {
-            Log.DebugFormat("Start saving shortcut task to {0}", task.FullPath);
+            Log.DebugFormat("Start saving shortcut task to {0}", taskPath);
 
             // Get EditionControl
             var control = editorControl as EditionControl;
@@ -127,7 +129,7 @@ namespace WELLAVIO.TasksHandler.TaskPlugins.ShortcutTask
             else
             {
                 // Get writer and set target path
-                var configWriter = XmlParameters.GetWriter(task);
+                var configWriter = XmlParameters.GetWriter(taskPath);
 
                 // Same key that ProcessTask and FillFromTask read, so all three must change
                 // together.
@@ -150,16 +152,30 @@ namespace WELLAVIO.TasksHandler.TaskPlugins.ShortcutTask
             return result;
         }
 
-        public void FillFromTask(UserControl editorControl, Task task)
+        public void FillFromTask(UserControl editorControl, string taskPath)
         {
             Log.Debug("FillFromTask - Begin");
             var control = editorControl as EditionControl;
-            var configReader = XmlParameters.GetReader(task);
+            var configReader = ReadTask(taskPath);
 
             // A task with no stored target shows an empty box.
             control.PathEdit.Text = configReader.Get("Target/@value",
                                                         string.Empty);
             Log.Debug("FillFromTask - End");
+        }
+
+        /// <summary>
+        /// Reads the task file as it is on disk now: the readers cached by XmlParameters keep the
+        /// copy first read, so a saved edit would not be seen. A missing file gives the empty
+        /// document of the path reader.
+        /// </summary>
+        private static IXmlParametersReader ReadTask(string taskPath)
+        {
+            if (!File.Exists(taskPath))
+                return XmlParameters.GetReader(taskPath);
+
+            using (Stream taskStream = File.OpenRead(taskPath))
+                return new XmlParameters(taskStream);
         }
 
         #endregion

@@ -276,7 +276,9 @@ namespace WELLAVIO.TasksHandler
 		
 		void ExitMenuItem_Click(object sender, EventArgs e)
 		{
-			Application.Exit();
+			// Closing the main form ends the program; unlike Application.Exit under Mono, it raises
+			// FormClosed, which saves the plugin tabs' state.
+			Close();
 		}
 		
 		void HelpRequestBtn_Click(object sender, EventArgs e)

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-namespace WELLAVIO.TasksHandler.UtilsGUI
+namespace WELLAVIO.UtilsGUI
 {
     public class ErrorMessageBox
     {

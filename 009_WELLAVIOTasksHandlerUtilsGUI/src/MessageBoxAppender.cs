@@ -4,7 +4,7 @@ using log4net.Appender;
 using log4net.Core;
 using log4net.Util;
 
-namespace WELLAVIO.TasksHandler.UtilsGUI
+namespace WELLAVIO.UtilsGUI
 {
     // *** для log4net - тестов ***
     class MessageBoxAppender : AppenderSkeleton
@@ -30,4 +30,4 @@ namespace WELLAVIO.TasksHandler.UtilsGUI
             }
         }
     } // -- class MessageBoxAppender {...
-} // -- namespace WELLAVIO.TasksHandler.UtilsGUI {...
+} // -- namespace WELLAVIO.UtilsGUI {...

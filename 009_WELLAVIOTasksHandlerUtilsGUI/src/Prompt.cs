@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace WELLAVIO.TasksHandler.UtilsGUI
+namespace WELLAVIO.UtilsGUI
 {
     /// <summary>
     /// Shows a modal dialog to prompt text input. The default label, textbox value, ok and cancel buttons and the initial size of

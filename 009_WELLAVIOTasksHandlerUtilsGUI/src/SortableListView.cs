@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Collections;
 
-namespace WELLAVIO.TasksHandler.UtilsGUI
+namespace WELLAVIO.UtilsGUI
 {
     /// <summary>
     /// A list view that sorts rows by the text of whichever column header was clicked.

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 
-namespace WELLAVIO.TasksHandler.UtilsGUI
+namespace WELLAVIO.UtilsGUI
 {
     public static class Tools
     {

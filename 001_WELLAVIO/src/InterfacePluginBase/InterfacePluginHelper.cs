@@ -4,7 +4,7 @@ namespace WELLAVIO.InterfacePluginBase
 {
     using Utils;
 
-    public class InterfacePluginHelper : PluginsHelper<IInterfacePlugin, IInterfacePluginAttributes>
+    public class InterfacePluginHelper : PluginsHelper<IInterfacePlugin, IPluginAttributes>
     {
         private InterfacePluginHelper() : base(new string[] { MainConfig.InterfacePluginsFolder })
         {

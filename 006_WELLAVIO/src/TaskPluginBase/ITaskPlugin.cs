@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using System.ComponentModel.Composition;
 using WELLAVIO.Utils;
 
@@ -10,6 +11,12 @@ namespace WELLAVIO.TaskPluginBase
     public interface ITaskPluginAttributes : IPluginAttributes
     {
         string TaskExtensions { get;}
+
+        /// <summary>
+        /// Set by plug-ins that are their own editor; plug-ins that don't state it still load.
+        /// </summary>
+        [DefaultValue(false)]
+        bool HasTaskEditor { get; }
     }
 
     public static class TaskPluginAttributesConst

@@ -44,6 +44,7 @@ namespace WELLAVIO.Utils
                     // holds the old location for MoveContent.
                     this.SaveState();
                     this.m_FullPath = value;
+                    this.m_Temp = null;
                 }
             }
         }
@@ -69,6 +70,7 @@ namespace WELLAVIO.Utils
                 {
                     this.SaveState();
                     this.m_Name = value;
+                    this.FullPath = Path.Combine(this.Folder, value + "." + this.Type);
                     this.MoveContent();
                 }
             }
@@ -109,6 +111,7 @@ namespace WELLAVIO.Utils
                 {
                     this.SaveState();
                     this.m_Folder = value;
+                    this.FullPath = Path.Combine(value, this.Name + "." + this.Type);
                     this.MoveContent();
                 }
             }
@@ -122,8 +125,8 @@ namespace WELLAVIO.Utils
         {
             get
             {
-                // The result is cached after the first read, so later changes to FullPath do not
-                // update it. The test is a plain string prefix check against the temp folder.
+                // The result is cached until FullPath changes. The test is a plain string prefix
+                // check against the temp folder.
                 if (!this.m_Temp.HasValue)
                     this.m_Temp = this.FullPath.StartsWith(MainConfig.TempFolder);
 

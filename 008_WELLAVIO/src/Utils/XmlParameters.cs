@@ -390,13 +390,16 @@ namespace WELLAVIO.Utils
             if(node != null)
             {
                 // When every step already existed, the last node is cloned and appended next to
-                // the original so that Add appends a sibling.
+                // the original so that Add appends a sibling. An attribute has no parent node, so
+                // its owner element is cloned and the clone's attribute takes the value.
                 if (!valueSet)
                 {
-                    XmlNode newNode = node.CloneNode(true);
-                    if (node.ParentNode != null)
+                    XmlNode original = node is XmlAttribute ? (node as XmlAttribute).OwnerElement : node;
+                    XmlNode newNode = original.CloneNode(true);
+                    if (original.ParentNode != null)
                     {
-                        node = node.ParentNode.AppendChild(newNode);
+                        newNode = original.ParentNode.AppendChild(newNode);
+                        node = node is XmlAttribute ? newNode.Attributes[node.Name] : newNode;
                         valueSet = true;
                     }
                 }

@@ -47,17 +47,19 @@ namespace WELLAVIO.WebServer
         private Task GetTask()
         {
             DirectoryInfo baseDir = new DirectoryInfo(MainConfig.TasksFolder);
+            string localPath = TaskVirtualPath;
             // A path starting with the temporary virtual directory prefix is resolved under the
-            // temp folder instead of the tasks folder.
+            // temp folder instead of the tasks folder, the prefix standing for the folder itself.
             if (TaskVirtualPath.StartsWith(m_TmpVirtualDir))
             {
                 baseDir = new DirectoryInfo(MainConfig.TempFolder);
+                localPath = TaskVirtualPath.Remove(0, m_TmpVirtualDir.Length);
             }
             DirectoryInfo localDir = baseDir;
 
             // "/a/b/c.txt" splits into "", "a", "b", "c.txt": empty and "." tokens are skipped,
             // and all but the last token must be existing directories.
-            string[] tokens = TaskVirtualPath.Split('/');
+            string[] tokens = localPath.Split('/');
 
             for (int i = 0; i < tokens.Length - 1; i++)
             {

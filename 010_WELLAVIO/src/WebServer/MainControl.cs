@@ -120,6 +120,7 @@ namespace WELLAVIO.WebServer
         {
             PortUpDown.Value = Config.Get<int>("Port/@value", 80);
             AutoStartCheckBox.Checked = Config.Get<bool>("AutoStart/@value", false);
+            UPnPCheckBox.Checked = Config.Get<bool>("UPnP/@value", true);
             DomainNameCheckbox.Checked = Config.Get<bool>("DomainName/@enabled", false);
             DomainNameEdit.Text = Config.Get<string>("DomainName/@value", string.Empty);
             // When no names are stored, the list falls back to index.html and index.htm.
@@ -166,6 +167,7 @@ namespace WELLAVIO.WebServer
             // reads it back as int; the designer limits it to the range 1 to 64535.
             Config.Set<decimal>("Port/@value", PortUpDown.Value);
             Config.Set<bool>("AutoStart/@value", AutoStartCheckBox.Checked);
+            Config.Set<bool>("UPnP/@value", UPnPCheckBox.Checked);
             Config.Set<bool>("DomainName/@enabled", DomainNameCheckbox.Checked);
             Config.Set<string>("DomainName/@value", DomainNameEdit.Text);
             Config.SetMultiple<string>("DefaultFiles/Name/@value", DefaultFilesEdit.Lines);

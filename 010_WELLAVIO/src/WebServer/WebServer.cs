@@ -129,7 +129,7 @@ namespace WELLAVIO.WebServer {
 
 			// On supprime le mapping UPnP
 			if( m_AddedMapping >= 0 ) {
-				NATUPNPLib.UPnPNAT natUpNp = ( NATUPNPLib.UPnPNAT )Activator.CreateInstance( System.Type.GetTypeFromCLSID( new Guid( "AE1E00AA-3FD5-403C-8A27-2BBDC30CD0E1" ) ) );
+				NATUPNPLib.UPnPNAT natUpNp = new NATUPNPLib.UPnPNAT();
 				var mappings = natUpNp.StaticPortMappingCollection;
 				if( mappings != null ) {
 					mappings.Remove( m_AddedMapping, "TCP" );
@@ -143,7 +143,7 @@ namespace WELLAVIO.WebServer {
 		/// </summary>
 		public bool UPnPAvailable {
 			get {
-				NATUPNPLib.UPnPNAT natUpNp = ( NATUPNPLib.UPnPNAT )Activator.CreateInstance( System.Type.GetTypeFromCLSID( new Guid( "AE1E00AA-3FD5-403C-8A27-2BBDC30CD0E1" ) ) );
+				NATUPNPLib.UPnPNAT natUpNp = new NATUPNPLib.UPnPNAT();
 				return natUpNp.StaticPortMappingCollection != null;
 			}
 		}
@@ -183,7 +183,7 @@ namespace WELLAVIO.WebServer {
 				int port = Config.Get( "Port/@value", 80 );
 				if( Config.Get( "UPnP/@value", true ) ) {
 					try {
-						NATUPNPLib.UPnPNAT natUpNp = ( NATUPNPLib.UPnPNAT )Activator.CreateInstance( System.Type.GetTypeFromCLSID( new Guid( "AE1E00AA-3FD5-403C-8A27-2BBDC30CD0E1" ) ) );
+						NATUPNPLib.UPnPNAT natUpNp = new NATUPNPLib.UPnPNAT();
 						var mappings = natUpNp.StaticPortMappingCollection;
 						if( mappings != null ) {
 							mappings.Add( port, "TCP", port, LocalIPAddresses[0], true, "TasksHandler Web Server" );
@@ -374,7 +374,7 @@ namespace WELLAVIO.WebServer {
 				bool authentication = true;
 				// Vérifier les IPs
 				if( filterIps ) {
-					filterMode = Config.Get( "IPFilters/@type", "allow" ) == "allow" ? SecurityChecker.FilterMode.Allow : SecurityChecker.FilterMode.Refuse;
+					filterMode = Config.Get( "IPFilters/@type", "allow" ) == "allow" ? SecurityChecker.FilterMode.Accept : SecurityChecker.FilterMode.Refuse;
 					filterAddresses = Config.GetMultiple( "IPFilters/IP/@value", new string[] { } );
 				}
 				// Vérifier l'authentification BASIC
@@ -405,9 +405,10 @@ namespace WELLAVIO.WebServer {
 					Stream outputStream = incoming.Response.OutputStream;
 					// Write data
 					try {
+						// The status goes before the content: closing the stream sends the response.
+						incoming.Response.StatusCode = ( int )outputRequestHandler.Result;
 						outputStream.Write( output, 0, output.Length );
 						outputStream.Close();
-						incoming.Response.StatusCode = ( int )outputRequestHandler.Result;
 						Log.Debug( "Response sent to browser" );
 					} catch( Exception e ) {
 						Log.Error( "Response writing failed", e );
