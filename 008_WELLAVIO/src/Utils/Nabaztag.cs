@@ -134,6 +134,8 @@ namespace WELLAVIO.Utils
                 // m_LastUrlSent is never assigned, so this comparison is always true for a
                 // non-empty URL and every call makes a new request.
                 m_ResponseReader = new XmlParameters(receiveStream);
+                // The reply is read: closing it frees the connection for the next call.
+                response.Close();
             }
 
             return m_ResponseReader.Get<string>(xPath, string.Empty);
