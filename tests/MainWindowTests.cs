@@ -53,7 +53,7 @@ namespace WELLAVIO.Tests
         {
             File.WriteAllText(MainConfig.LogFolder + "help.log", "log line");
             File.WriteAllText(MainConfig.ConfigFolder + "Help.xml", "<RootNode />");
-            Assert.Equal(1, Program.Answer(() => Program.Call(Program.Window, "HelpRequestBtn_Click", null, null), DialogResult.No).Count);
+            Assert.StartsWith("Help Request: Zip with required datas has been created.", Assert.Single(Program.Answer(() => Program.Call(Program.Window, "HelpRequestBtn_Click", null, null), DialogResult.No)));
             using (ZipFile zip = NewestHelpZip())
             {
                 Assert.Contains(zip.EntryFileNames, name => name.EndsWith("Log/help.log"));

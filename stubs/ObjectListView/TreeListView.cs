@@ -12,11 +12,37 @@ namespace BrightIdeasSoftware
 {
     public class OLVColumn : ColumnHeader
     {
+        private Func<object, string> m_AspectToStringConverter;
+        private Func<object, object> m_ImageGetter;
+
         public string AspectName { get; set; }
-        public Func<object, string> AspectToStringConverter { get; set; }
-        public Func<object, object> ImageGetter { get; set; }
         public bool FillsFreeSpace { get; set; }
         public bool IsEditable { get; set; }
+
+        // Like the drawn cells of the real list, the rows already shown follow a getter set later.
+        public Func<object, string> AspectToStringConverter
+        {
+            get { return m_AspectToStringConverter; }
+            set { m_AspectToStringConverter = value; Refresh(); }
+        }
+
+        public Func<object, object> ImageGetter
+        {
+            get { return m_ImageGetter; }
+            set { m_ImageGetter = value; Refresh(); }
+        }
+
+        private void Refresh()
+        {
+            TreeListView list = ListView as TreeListView;
+            if (list != null)
+            {
+                foreach (ListViewItem item in list.Items)
+                {
+                    list.Fill(item);
+                }
+            }
+        }
 
         internal string GetText(object rowObject)
         {
@@ -88,21 +114,30 @@ namespace BrightIdeasSoftware
             ListViewItem item = new ListViewItem();
             item.Tag = model;
             item.IndentCount = indent;
+            Fill(item);
+            return item;
+        }
+
+        internal void Fill(ListViewItem item)
+        {
             for (int i = 0; i < Columns.Count; i++)
             {
                 OLVColumn column = (OLVColumn)Columns[i];
-                string text = column.GetText(model);
+                string text = column.GetText(item.Tag);
                 if (i == 0)
                 {
                     item.Text = text;
-                    item.ImageKey = column.ImageGetter == null ? null : column.ImageGetter(model) as string;
+                    item.ImageKey = column.ImageGetter == null ? null : column.ImageGetter(item.Tag) as string;
+                }
+                else if (i < item.SubItems.Count)
+                {
+                    item.SubItems[i].Text = text;
                 }
                 else
                 {
                     item.SubItems.Add(text);
                 }
             }
-            return item;
         }
 
         public void BeginInit()
