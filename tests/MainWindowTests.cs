@@ -40,8 +40,8 @@ namespace WELLAVIO.Tests
             Assert.Equal(new[] { "Save settings: New settings saved successfuly.\nPlease restart the program." },
                 Program.Answer(() => Program.Call(window, "SaveBtn_Click", null, null), DialogResult.OK));
             XmlParameters saved = new XmlParameters(new MemoryStream(File.ReadAllBytes(MainConfig.ConfigFolder + "Config.xml")));
-            Assert.Equal(other, saved.Get("TasksDirectory/@value", ""));
-            Assert.Equal(MainConfig.TempFolder, saved.Get("TempDirectory/@value", ""));
+            Assert.Equal("{ApplicationPath}Other", saved.Get("TasksDirectory/@value", ""));
+            Assert.Equal("{ApplicationPath}Tmp/", saved.Get("TempDirectory/@value", ""));
 
             Program.Call(window, "UndoBtn_Click", null, null);
             Assert.Equal(MainConfig.TasksFolder, tasks.Text);

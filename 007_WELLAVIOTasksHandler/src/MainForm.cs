@@ -181,10 +181,10 @@ namespace WELLAVIO.TasksHandler
 		
 		string AdaptSettingPath(string path, bool forSave) {
 			if (forSave) {
-				// The separator is part of the test, so a sibling such as "C:\AppData" does not
-				// match "C:\App". For example, "C:\App\Tasks" is stored as
-				// "{ApplicationPath}\Tasks".
-				if (path.StartsWith(MainConfig.ApplicationPath + Path.DirectorySeparatorChar)) {
+				// ApplicationPath ends with the separator, so a sibling such as "C:\AppData" does
+				// not match "C:\App\". For example, "C:\App\Tasks" is stored as
+				// "{ApplicationPath}Tasks".
+				if (path.StartsWith(MainConfig.ApplicationPath)) {
 					path = path.Remove(0, MainConfig.ApplicationPath.Length);
 					path = "{ApplicationPath}" + path;
 				}
