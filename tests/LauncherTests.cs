@@ -33,7 +33,7 @@ namespace WELLAVIO.Tests
 
             string target = Program.TaskPath("launched.txt");
             File.WriteAllText(target, "launched text");
-            File.WriteAllText(Program.TaskPath("launched.shortcuttask"), "<RootNode><Target value=\"" + target + "\" /></RootNode>");
+            Program.WriteShortcut(Program.TaskPath("launched.shortcuttask"), target);
             Assert.Equal("launched text", Launch(Program.TaskPath("launched.shortcuttask")));
             Assert.Equal("Output is not displayable\n", Launch(target));
 

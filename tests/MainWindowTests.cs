@@ -39,7 +39,7 @@ namespace WELLAVIO.Tests
             tasks.Text = other;
             Assert.Equal(new[] { "Save settings: New settings saved successfuly.\nPlease restart the program." },
                 Program.Answer(() => Program.Call(window, "SaveBtn_Click", null, null), DialogResult.OK));
-            XmlParameters saved = new XmlParameters(new MemoryStream(File.ReadAllBytes(MainConfig.ConfigFolder + "Config.xml")));
+            XmlParameters saved = Program.Saved(MainConfig.ConfigFolder + "Config.xml");
             Assert.Equal("{ApplicationPath}Other", saved.Get("TasksDirectory/@value", ""));
             Assert.Equal("{ApplicationPath}Tmp/", saved.Get("TempDirectory/@value", ""));
 
@@ -73,7 +73,7 @@ namespace WELLAVIO.Tests
             Program.Answer(() => Program.Call(Program.Window, "MainForm_FormClosed", null, null), DialogResult.No);
             Assert.False(File.Exists(oldLog));
             Assert.True(File.Exists(newLog));
-            XmlParameters saved = new XmlParameters(new MemoryStream(File.ReadAllBytes(MainConfig.ConfigFolder + "Config.xml")));
+            XmlParameters saved = Program.Saved(MainConfig.ConfigFolder + "Config.xml");
             Assert.True(saved.Get("InterfacePlugins/Plugin[@name='Tasks Manager']/@enabled", false));
             Assert.True(saved.Get("InterfacePlugins/Plugin[@name='Tasks Manager']/@selected", false));
             Assert.False(saved.Get("InterfacePlugins/Plugin[@name='Web Server']/@selected", true));

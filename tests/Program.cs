@@ -52,6 +52,19 @@ namespace WELLAVIO.Tests
             return (T)parent.Controls.Find(name, true)[0];
         }
 
+        /// <summary>
+        /// The settings file as it is on disk, past the readers that XmlParameters caches.
+        /// </summary>
+        public static XmlParameters Saved(string path)
+        {
+            return new XmlParameters(new MemoryStream(File.ReadAllBytes(path)));
+        }
+
+        public static void WriteShortcut(string taskPath, string target)
+        {
+            File.WriteAllText(taskPath, "<RootNode><Target value=\"" + target + "\" /></RootNode>");
+        }
+
         public static string TaskPath(string name)
         {
             return Path.Combine(MainConfig.TasksFolder, name);

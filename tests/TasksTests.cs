@@ -54,7 +54,7 @@ namespace WELLAVIO.Tests
         {
             string text = Program.TaskPath("handled.txt");
             File.WriteAllText(text, "plain");
-            File.WriteAllText(Program.TaskPath("handled.shortcuttask"), "<RootNode><Target value=\"" + text + "\" /></RootNode>");
+            Program.WriteShortcut(Program.TaskPath("handled.shortcuttask"), text);
             File.WriteAllText(Program.TaskPath("handled.twin"), "twin");
 
             RequestHandler shortcut = new RequestHandler(new Task(Program.TaskPath("handled.shortcuttask")));
@@ -134,7 +134,7 @@ namespace WELLAVIO.Tests
             File.WriteAllText(Program.TaskPath("listed.shortcuttask"), "<RootNode />");
             File.WriteAllText(Program.TaskPath("listed.twin"), "twin");
             string temporary = MainConfig.TempFolder + "listed.shortcuttask";
-            File.WriteAllText(temporary, "<RootNode><Target value=\"" + ShortcutTo("listed", "listed target") + "\" /></RootNode>");
+            Program.WriteShortcut(temporary, ShortcutTo("listed", "listed target"));
             MainControl manager = (MainControl)Program.EnableTab("Tasks Manager");
             ListView plugins = Program.Find<ListView>(manager, "PluginsLV"), tasks = Program.Find<ListView>(manager, "TasksLV");
 

@@ -34,7 +34,7 @@ namespace WELLAVIO.Tests
             parameters.Set("Plugins/Plugin[@name='Other']/@enabled", false);
             Assert.True(parameters.Save());
 
-            XmlParameters saved = new XmlParameters(new MemoryStream(File.ReadAllBytes(path)));
+            XmlParameters saved = Program.Saved(path);
             Assert.Equal(8081, saved.Get("Port/@value", 0));
             Assert.Equal(new[] { "a.html", "b.html", "c.html", "d.html" }, saved.GetMultiple<string>("Files/Name/@value"));
             Assert.Equal(new[] { "x" }, saved.GetMultiple("Missing/@value", "x"));

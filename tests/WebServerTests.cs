@@ -65,7 +65,7 @@ namespace WELLAVIO.Tests
             Directory.CreateDirectory(Program.TaskPath("site"));
             File.WriteAllText(Program.TaskPath("site/index.htm"), "<p>site</p>");
             File.WriteAllText(Program.TaskPath("served.txt"), "served text");
-            File.WriteAllText(Program.TaskPath("served.shortcuttask"), "<RootNode><Target value=\"" + Program.TaskPath("served.txt") + "\" /></RootNode>");
+            Program.WriteShortcut(Program.TaskPath("served.shortcuttask"), Program.TaskPath("served.txt"));
             string temporary = MainConfig.TempFolder + "served.txt";
             File.WriteAllText(temporary, "once");
             WebServer.WebServer server = new WebServer.WebServer(config);
@@ -168,7 +168,7 @@ namespace WELLAVIO.Tests
             Assert.False(Program.Find<Button>(tab, "StartBtn").Enabled);
             Assert.True(Program.Find<Button>(tab, "StopBtn").Enabled);
 
-            XmlParameters saved = new XmlParameters(new MemoryStream(File.ReadAllBytes(MainConfig.ConfigFolder + "WebServer.xml")));
+            XmlParameters saved = Program.Saved(MainConfig.ConfigFolder + "WebServer.xml");
             Assert.Equal(port, saved.Get("Port/@value", 0));
             Assert.False(saved.Get("UPnP/@value", true));
             Assert.True(saved.Get("AutoStart/@value", false));
