@@ -88,7 +88,7 @@ namespace WELLAVIO.Tests
         {
             List<string> captions = new List<string>();
             Queue<DialogResult> queue = new Queue<DialogResult>(answers);
-            List<Form> before = Application.OpenForms.Cast<Form>().ToList();
+            List<Form> before = Application.OpenForms.Cast<Form>().ToList(), answered = new List<Form>();
             Timer timer = new Timer { Interval = 200 };
             timer.Tick += delegate
             {
@@ -97,6 +97,7 @@ namespace WELLAVIO.Tests
                     FieldInfo message = form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
                     captions.Add(form.Text + (message == null ? "" : ": " + message.GetValue(form)));
                     form.DialogResult = queue.Count > 0 ? queue.Dequeue() : DialogResult.Cancel;
+                    answered.Add(form);
                 }
             };
             timer.Start();
@@ -107,6 +108,8 @@ namespace WELLAVIO.Tests
             finally
             {
                 timer.Dispose();
+                // Disposed here, not by Mono's finalizer after GDI+ has shut down at exit.
+                answered.ForEach(form => form.Dispose());
             }
             return captions;
         }

@@ -133,6 +133,7 @@ namespace WELLAVIO.Tests
             File.WriteAllText(Program.TaskPath("listed.txt"), "listed");
             File.WriteAllText(Program.TaskPath("listed.shortcuttask"), "<RootNode />");
             File.WriteAllText(Program.TaskPath("listed.twin"), "twin");
+            File.WriteAllText(Program.TaskPath("listed"), "no extension");
             string temporary = MainConfig.TempFolder + "listed.shortcuttask";
             Program.WriteShortcut(temporary, ShortcutTo("listed", "listed target"));
             MainControl manager = (MainControl)Program.EnableTab("Tasks Manager");
@@ -148,12 +149,16 @@ namespace WELLAVIO.Tests
 
             Func<string, bool> listed = name => tasks.Items.ContainsKey(Program.TaskPath(name));
             Program.Find<RadioButton>(manager, "AllTasksRadio").Checked = true;
-            Assert.True(listed("listed.txt") && listed("listed.shortcuttask") && listed("listed.twin"));
+            Assert.True(listed("listed.txt") && listed("listed.shortcuttask") && listed("listed.twin") && listed("listed"));
+            Assert.Equal("no extension", new RequestHandler(new Task(Program.TaskPath("listed"))).Output.GetAsString());
             Program.Find<RadioButton>(manager, "HandledOnlyRadio").Checked = true;
             Assert.True(!listed("listed.txt") && listed("listed.shortcuttask") && listed("listed.twin"));
             Program.Find<RadioButton>(manager, "TasksWithSelectedPluginRadio").Checked = true;
             Assert.True(!listed("listed.txt") && listed("listed.shortcuttask") && !listed("listed.twin"));
             Assert.Equal("Temporary", tasks.Items[temporary].SubItems[3].Text);
+            Program.WriteShortcut(Program.TaskPath("button.shortcuttask"), MainConfig.ApplicationPath + "listed.txt");
+            Program.Answer(() => Program.Call(manager, "CreateTaskBtn_Click", null, null));
+            Assert.True(listed("button.shortcuttask"));
 
             Select(tasks, temporary);
             Assert.Equal(new[] { ": listed target" }, Program.Answer(() => Program.Call(manager, "processToolStripMenuItem_Click", null, null)));

@@ -65,6 +65,8 @@ namespace WELLAVIO.Tests
             Directory.CreateDirectory(Program.TaskPath("site"));
             File.WriteAllText(Program.TaskPath("site/index.htm"), "<p>site</p>");
             File.WriteAllText(Program.TaskPath("served.txt"), "served text");
+            File.WriteAllText(Program.TaskPath("my file.txt"), "spaced");
+            File.WriteAllText(Program.TaskPath("tmpnotes.txt"), "notes");
             Program.WriteShortcut(Program.TaskPath("served.shortcuttask"), Program.TaskPath("served.txt"));
             string temporary = MainConfig.TempFolder + "served.txt";
             File.WriteAllText(temporary, "once");
@@ -81,6 +83,8 @@ namespace WELLAVIO.Tests
             Assert.Equal(404, Get(config, "/missing.txt").Key);
             Assert.Equal(404, Get(config, "/missing/served.txt").Key);
             Assert.Equal(new KeyValuePair<int, string>(200, "<p>site</p>"), Get(config, "/site/"));
+            Assert.Equal(new KeyValuePair<int, string>(200, "spaced"), Get(config, "/my%20file.txt"));
+            Assert.Equal(new KeyValuePair<int, string>(200, "notes"), Get(config, "/tmpnotes.txt"));
 
             string address = new HttpTask(temporary, server.TmpVirtualDir).VirtualPath;
             Assert.Equal("/tmp/served.txt", address);
@@ -124,7 +128,12 @@ namespace WELLAVIO.Tests
             TcpListener used = new TcpListener(IPAddress.Loopback, config.Get("Port/@value", 0));
             used.Start();
             Assert.False(server.Start());
+            server.Stop();
             used.Stop();
+            config.Set("Port/@value", FreePort());
+            Assert.True(server.Start());
+            Assert.Equal(200, Get(config, "/secured.txt", "user:pass:word").Key);
+            server.Stop();
         }
 
         [Fact]

@@ -36,6 +36,7 @@ namespace WELLAVIO.DefaultGUI
         {
             CreateTaskWindow window = new CreateTaskWindow();
             window.ShowDialog(this);
+            FillTasksList();
         }
 
         /// <summary>
@@ -261,8 +262,7 @@ namespace WELLAVIO.DefaultGUI
             CreateTaskWindow window = new CreateTaskWindow(pluginMetadata);
             window.ShowDialog(this);
 
-            // Refresh after the dialog closes so a newly created task appears. The toolbar button
-            // path does not refresh.
+            // Refresh after the dialog closes so a newly created task appears.
             FillTasksList();
         }
 
@@ -321,9 +321,8 @@ namespace WELLAVIO.DefaultGUI
             foreach (FileInfo task in tasks)
             {
                 // Extension keeps its leading dot, so it is stripped before matching the filter; a
-                // file with no extension has an empty Extension and Remove(0, 1) throws, which
-                // aborts the whole refresh.
-                if (TasksListExtensionFilter == null || TasksListExtensionFilter.Contains(task.Extension.Remove(0, 1)))
+                // file with no extension has the empty type.
+                if (TasksListExtensionFilter == null || TasksListExtensionFilter.Contains(task.Extension.TrimStart('.')))
                 {
                     Task t = new Task(task.FullName);
 

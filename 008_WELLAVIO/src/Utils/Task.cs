@@ -85,7 +85,7 @@ namespace WELLAVIO.Utils
             get
             {
                 if (string.IsNullOrEmpty(this.m_Type))
-                    this.m_Type = Path.GetExtension(this.FullPath).Remove(0, 1);
+                    this.m_Type = Path.GetExtension(this.FullPath).TrimStart('.');
 
                 return this.m_Type;
             }

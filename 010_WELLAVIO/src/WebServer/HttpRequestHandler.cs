@@ -48,9 +48,9 @@ namespace WELLAVIO.WebServer
         {
             DirectoryInfo baseDir = new DirectoryInfo(MainConfig.TasksFolder);
             string localPath = TaskVirtualPath;
-            // A path starting with the temporary virtual directory prefix is resolved under the
-            // temp folder instead of the tasks folder, the prefix standing for the folder itself.
-            if (TaskVirtualPath.StartsWith(m_TmpVirtualDir))
+            // A path under the temporary virtual directory prefix is resolved under the temp
+            // folder instead of the tasks folder, the prefix standing for the folder itself.
+            if (TaskVirtualPath.StartsWith(m_TmpVirtualDir + "/"))
             {
                 baseDir = new DirectoryInfo(MainConfig.TempFolder);
                 localPath = TaskVirtualPath.Remove(0, m_TmpVirtualDir.Length);
@@ -180,7 +180,7 @@ namespace WELLAVIO.WebServer
                 if (m_TaskVirtualPath == null)
                 {
                     // Uses the absolute path only, so the query string does not affect resolution.
-                    m_TaskVirtualPath = Request.Url.AbsolutePath;
+                    m_TaskVirtualPath = Uri.UnescapeDataString(Request.Url.AbsolutePath);
                 }
 
                 return m_TaskVirtualPath;

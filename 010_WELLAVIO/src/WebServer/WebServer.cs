@@ -221,6 +221,7 @@ namespace WELLAVIO.WebServer {
 						return true;
 					} catch( Exception e ) {
 						Log.Fatal( "Cannot start web server", e );
+						m_HttpListener = null;
 						return false;
 					}
 				}
