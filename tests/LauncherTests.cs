@@ -30,6 +30,7 @@ namespace WELLAVIO.Tests
             string outside = MainConfig.ApplicationPath + "outside.txt";
             File.WriteAllText(outside, "outside");
             Assert.StartsWith("Error : Requested task is not in tasks folder", Launch(outside));
+            Assert.StartsWith("Error : Requested task is not in tasks folder", Launch(MainConfig.TasksFolder + "../outside.txt"));
 
             string target = Program.TaskPath("launched.txt");
             File.WriteAllText(target, "launched text");

@@ -25,11 +25,11 @@ namespace WELLAVIO.Tests
                     WebRequest.DefaultWebProxy = new WebProxy("http://" + listening.Substring(listening.LastIndexOf(' ') + 1));
                     Nabaztag rabbit = new Nabaztag("0013D3", "SECRET");
                     Assert.Equal("Bugs", rabbit.Name);
-                    Assert.True(rabbit.SendText("Hello"));
-                    Assert.True(rabbit.SendAudio("http://radio.example/one.mp3", "http://radio.example/two.mp3"));
+                    Assert.True(rabbit.SendText("Hello & bye"));
+                    Assert.True(rabbit.SendAudio("http://radio.example/one.mp3?a=1&b=2", "http://radio.example/two.mp3"));
                     Assert.False(new Nabaztag("0013D3", "OTHER").SendText("Hello"));
-                    Assert.Equal("Bugs says: Hello", api.StandardOutput.ReadLine());
-                    Assert.Equal("Bugs plays: http://radio.example/one.mp3", api.StandardOutput.ReadLine());
+                    Assert.Equal("Bugs says: Hello & bye", api.StandardOutput.ReadLine());
+                    Assert.Equal("Bugs plays: http://radio.example/one.mp3?a=1&b=2", api.StandardOutput.ReadLine());
                     Assert.Equal("Bugs plays: http://radio.example/two.mp3", api.StandardOutput.ReadLine());
                 }
                 finally

@@ -20,7 +20,7 @@ namespace WELLAVIO.Tests
     [ExportMetadata("PluginName", "Twin")]
     [ExportMetadata("PluginSummary", "Twin")]
     [ExportMetadata("PluginVersion", "1.0")]
-    [ExportMetadata("PluginAuthor", "Tests")]
+    [ExportMetadata("PluginAuthor", "Tésts")]
     [ExportMetadata("PluginAuthorMail", "tests@plugins.example")]
     [ExportMetadata("TaskExtensions", "twin")]
     public class TwinTaskPlugin : DefaulTaskPlugin
@@ -70,6 +70,8 @@ namespace WELLAVIO.Tests
             RequestHandler message = new RequestHandler(twin);
             Assert.IsType<MessageTaskPlugin>(message.TaskHandler);
             Assert.StartsWith("There are 2 plugins that say they can handle extension twin", message.Output.GetAsString());
+            Assert.Contains("by Tésts", message.Output.GetAsString());
+            Assert.Equal("text/html", message.Output.MimeType);
             Assert.True(twin.Exists);
         }
 
@@ -144,8 +146,10 @@ namespace WELLAVIO.Tests
             Assert.Equal("User Interface", type("Web Server"));
             Assert.Equal("User Interface", type("Tasks Manager"));
             Select(plugins, "Shortcut to file");
+            File.WriteAllText(MainConfig.TaskPluginsFolder + "native.dll", "not an assembly");
             Assert.Equal(new[] { "Plugin path: Plugin path is :\n" + MainConfig.TaskPluginsFolder + "WELLAVIO.TasksHandler.TaskPlugins.ShortcutTask.dll" },
                 Program.Answer(() => Program.Call(manager, "getPluginPathToolStripMenuItem_Click", null, null)));
+            File.Delete(MainConfig.TaskPluginsFolder + "native.dll");
 
             Func<string, bool> listed = name => tasks.Items.ContainsKey(Program.TaskPath(name));
             Program.Find<RadioButton>(manager, "AllTasksRadio").Checked = true;

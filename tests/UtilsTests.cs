@@ -1,11 +1,22 @@
 using System;
 using System.IO;
 using System.Xml;
+using WELLAVIO.TaskPluginBase;
 using WELLAVIO.Utils;
 using Xunit;
 
 namespace WELLAVIO.Tests
 {
+    /// <summary>
+    /// Task plug-ins looked for in a folder that is not there, and beside the program.
+    /// </summary>
+    public class MissingFolderPlugins : PluginsHelper<ITaskPlugin, ITaskPluginAttributes>
+    {
+        public MissingFolderPlugins() : base(MainConfig.ApplicationPath + "Missing")
+        {
+        }
+    }
+
     public class UtilsTests : ProgramTests
     {
         [Fact]
@@ -32,6 +43,7 @@ namespace WELLAVIO.Tests
             parameters.Add("Files/Name/@value", "d.html");
             parameters.Set("Plugins/Plugin[@name='Web Server']/@enabled", true);
             parameters.Set("Plugins/Plugin[@name='Other']/@enabled", false);
+            parameters.Set("Note/text()", "noted");
             Assert.True(parameters.Save());
 
             XmlParameters saved = Program.Saved(path);
@@ -41,9 +53,19 @@ namespace WELLAVIO.Tests
             Assert.True(saved.Get("Plugins/Plugin[@name='Web Server']/@enabled", false));
             Assert.False(saved.Get("Plugins/Plugin[@name='Other']/@enabled", true));
             Assert.Equal("b.html", saved.GetReader("Files").Get("Name[2]/@value", ""));
+            Assert.Equal("noted", saved.Get("Note/text()", ""));
             Assert.Null(saved.GetReader("Missing"));
             Assert.False(saved.Save());
             Assert.Same(parameters, XmlParameters.Get(path));
+
+            File.WriteAllText(MainConfig.ConfigFolder + "Broken.xml", "");
+            Assert.Equal(80, XmlParameters.Get("Broken.xml").Get("Port/@value", 80));
+        }
+
+        [Fact]
+        public void PluginsHelperSkipsAMissingFolder()
+        {
+            Assert.Contains(new MissingFolderPlugins().AllPlugins, p => p.Metadata.PluginName == "Twin");
         }
 
         [Fact]

@@ -58,10 +58,10 @@ namespace Launcher
                 return;
             }
 
-            // Plain prefix match on the raw argument, case-sensitive and without resolving the
-            // path, so a relative path or one that differs only by case is rejected even when it
-            // points into either folder.
-            if (!args[0].StartsWith(MainConfig.TasksFolder) && !args[0].StartsWith(MainConfig.TempFolder))
+            // Plain prefix match, case-sensitive, on an argument that must be its own full path,
+            // so a relative path, one that differs only by case or one that climbs out with ".."
+            // is rejected even when it points into either folder.
+            if (Path.GetFullPath(args[0]) != args[0] || (!args[0].StartsWith(MainConfig.TasksFolder) && !args[0].StartsWith(MainConfig.TempFolder)))
             {
                 Log.ErrorFormat("Requested task is not in tasks folder({1}) nor in temp folder ({2}) : {0}", args[0], MainConfig.TasksFolder, MainConfig.TempFolder);
                 Console.WriteLine("Error : Requested task is not in tasks folder not in temp folder.");

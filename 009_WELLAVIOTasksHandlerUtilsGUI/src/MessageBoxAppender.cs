@@ -18,7 +18,8 @@ namespace WELLAVIO.UtilsGUI
             // The caption reads like "ERROR - MyApp.Worker", giving the level and then the logger
             // name.
             string caption = loggingEvent.Level.DisplayName + " - " + loggingEvent.LoggerName;
-            string text = (loggingEvent.MessageObject).ToString();
+            // A null message shows as an empty text.
+            string text = System.Convert.ToString(loggingEvent.MessageObject);
             System.Windows.Forms.MessageBoxButtons buttons = MessageBoxButtons.OK;
 
             // The dialog is modal, so the logging thread waits until the user closes it.

@@ -150,6 +150,8 @@ namespace WELLAVIO.UtilsGUI
             // Read after the modal dialog closes, since ShowDialog hides the form and leaves its
             // controls readable.
             result.Input = prompt.InputTextBox.Text;
+            // A form shown modally is not disposed when it closes.
+            prompt.Dispose();
 
             return result;
         }

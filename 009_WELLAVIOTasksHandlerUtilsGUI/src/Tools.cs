@@ -49,8 +49,9 @@ namespace WELLAVIO.UtilsGUI
 
             if (ctrl.MaximumSize.Width > 0 && ctrl.MaximumSize.Height > 0)
             {
-                int wMax = Math.Min(form.MaximumSize.Width, ctrl.MaximumSize.Width + diffX);
-                int hMax = Math.Min(form.MaximumSize.Height, ctrl.MaximumSize.Height + diffY);
+                // A form maximum of zero means no maximum, so only the control's one applies.
+                int wMax = form.MaximumSize.Width > 0 ? Math.Min(form.MaximumSize.Width, ctrl.MaximumSize.Width + diffX) : ctrl.MaximumSize.Width + diffX;
+                int hMax = form.MaximumSize.Height > 0 ? Math.Min(form.MaximumSize.Height, ctrl.MaximumSize.Height + diffY) : ctrl.MaximumSize.Height + diffY;
 
                 int newWidth = form.Size.Width;
                 int newHeight = form.Size.Height;

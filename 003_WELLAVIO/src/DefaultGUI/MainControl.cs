@@ -34,8 +34,8 @@ namespace WELLAVIO.DefaultGUI
 
         private void CreateTaskBtn_Click(object sender, EventArgs e)
         {
-            CreateTaskWindow window = new CreateTaskWindow();
-            window.ShowDialog(this);
+            using (CreateTaskWindow window = new CreateTaskWindow())
+                window.ShowDialog(this);
             FillTasksList();
         }
 
@@ -259,8 +259,8 @@ namespace WELLAVIO.DefaultGUI
                 return;
             }
 
-            CreateTaskWindow window = new CreateTaskWindow(pluginMetadata);
-            window.ShowDialog(this);
+            using (CreateTaskWindow window = new CreateTaskWindow(pluginMetadata))
+                window.ShowDialog(this);
 
             // Refresh after the dialog closes so a newly created task appears.
             FillTasksList();
@@ -276,9 +276,9 @@ namespace WELLAVIO.DefaultGUI
             ListViewItem item = PluginsLV.SelectedItems[0];
 
             createTaskToolStripMenuItem.Enabled = item.Tag != null && item.Tag is ITaskPluginAttributes;
-            // Bold marks the default action, which is the one a double click runs. Interface
-            // plugin rows also carry a Tag, so they stay bold while the item is disabled.
-            createTaskToolStripMenuItem.Font = new Font(createTaskToolStripMenuItem.Font, item.Tag == null ? FontStyle.Regular : FontStyle.Bold);
+            // Bold marks the default action, which is the one a double click runs, so only task
+            // plugin rows show it.
+            createTaskToolStripMenuItem.Font = new Font(createTaskToolStripMenuItem.Font, createTaskToolStripMenuItem.Enabled ? FontStyle.Bold : FontStyle.Regular);
         }
 
         private List<string> TasksListExtensionFilter { get; set; }
@@ -577,8 +577,8 @@ namespace WELLAVIO.DefaultGUI
 
             try
             {
-                CreateTaskWindow window = new CreateTaskWindow(metadata, task);
-                window.ShowDialog(this);
+                using (CreateTaskWindow window = new CreateTaskWindow(metadata, task))
+                    window.ShowDialog(this);
             }
             catch (NotImplementedException)
             {

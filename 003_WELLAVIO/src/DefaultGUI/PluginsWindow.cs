@@ -242,8 +242,8 @@ namespace WELLAVIO.DefaultGUI
             var item = PluginsLV.SelectedItems[0];
             // item.Text is the first column, Extensions, so the window gets the task extensions;
             // User Interface rows have it empty and the menu item is disabled for them.
-            var w = new TasksWindow( item.Text);
-            w.ShowDialog(this);
+            using (var w = new TasksWindow( item.Text))
+                w.ShowDialog(this);
         }
 
         private void CreateTask()
@@ -256,8 +256,8 @@ namespace WELLAVIO.DefaultGUI
             // Rows without an editor Tag cannot start task creation, so they are ignored.
             if (md == null) return;
 
-            var w = new CreateTaskWindow(md);
-            w.ShowDialog(this);
+            using (var w = new CreateTaskWindow(md))
+                w.ShowDialog(this);
         }
 
         private void RightClickMenu_Opening(object sender, CancelEventArgs e)

@@ -282,8 +282,8 @@ namespace WELLAVIO.DefaultGUI
 			ITaskPluginAttributes plugin = (ITaskPluginAttributes)item.Tag;
 			try
 			{
-				CreateTaskWindow tWindow = new CreateTaskWindow(plugin, task);
-				tWindow.ShowDialog(this);
+				using (CreateTaskWindow tWindow = new CreateTaskWindow(plugin, task))
+					tWindow.ShowDialog(this);
 			}
 			catch (NotImplementedException)
 			{

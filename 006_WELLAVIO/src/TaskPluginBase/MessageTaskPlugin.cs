@@ -33,7 +33,7 @@ namespace WELLAVIO.TaskPluginBase
             // The message is whatever Init read from the task comment; if Init was not called
             // first it is null.
             this.Output.Add(this.m_ErrorMessage);
-            this.Output.MimeType = "html/text";
+            this.Output.MimeType = "text/html";
 
             Log.Info("Task processed successfully");
             return true;

@@ -55,7 +55,8 @@ namespace WELLAVIO.TasksHandler.Properties {
         ///   Looks up a localized string similar to &lt;log4net&gt;
         ///   &lt;!-- Write logs to rolling file --&gt;
         ///   &lt;appender name=&quot;RollingAppender&quot; type=&quot;log4net.Appender.RollingFileAppender&quot;&gt;
-        ///	&lt;file type=&quot;log4net.Util.PatternString&quot; value=&quot;LogTasksHandler-%date[%thread] %-5level - %message\n%property{BugInfo}%newline.log&quot; /&gt;
+        ///	&lt;file type=&quot;log4net.Util.PatternString&quot; value=&quot;Log/LogTasksHandler.log&quot; /&gt;
+        ///	&lt;preserveLogFileNameExtension value=&quot;true&quot; /&gt;
         ///	&lt;staticLogFileName value=&quot;false&quot; /&gt;
         ///	&lt;appendToFile value=&quot;false&quot; /&gt;
         ///	&lt;encoding value=&quot;utf-8&quot; /&gt;

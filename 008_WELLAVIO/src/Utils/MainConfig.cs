@@ -40,17 +40,19 @@ namespace WELLAVIO.Utils
                         if(string.IsNullOrEmpty( s_ConfigFolder ))
                         {
                             // Depends on ApplicationPath, so Config is always created under the
-                            // executable's folder.
-                            s_ConfigFolder = Path.Combine( ApplicationPath, "Config" );
-                            if (!s_ConfigFolder.EndsWith(Path.DirectorySeparatorChar.ToString()))
+                            // executable's folder. The field is set last, once the path is whole
+                            // and the folder exists, since other threads read it unlocked.
+                            string folder = Path.Combine( ApplicationPath, "Config" );
+                            if (!folder.EndsWith(Path.DirectorySeparatorChar.ToString()))
                             {
-                                s_ConfigFolder += Path.DirectorySeparatorChar;
+                                folder += Path.DirectorySeparatorChar;
                             }
 
-                            if (!Directory.Exists(s_ConfigFolder))
+                            if (!Directory.Exists(folder))
                             {
-                                Directory.CreateDirectory(s_ConfigFolder);
+                                Directory.CreateDirectory(folder);
                             }
+                            s_ConfigFolder = folder;
                         }
                     }
                 }
@@ -68,16 +70,17 @@ namespace WELLAVIO.Utils
                     {
                         if (string.IsNullOrEmpty(s_LogFolder))
                         {
-                            s_LogFolder = Path.Combine(ApplicationPath, "Log");
-                            if (!s_LogFolder.EndsWith(Path.DirectorySeparatorChar.ToString()))
+                            string folder = Path.Combine(ApplicationPath, "Log");
+                            if (!folder.EndsWith(Path.DirectorySeparatorChar.ToString()))
                             {
-                                s_LogFolder += Path.DirectorySeparatorChar;
+                                folder += Path.DirectorySeparatorChar;
                             }
 
-                            if (!Directory.Exists(s_LogFolder))
+                            if (!Directory.Exists(folder))
                             {
-                                Directory.CreateDirectory(s_LogFolder);
+                                Directory.CreateDirectory(folder);
                             }
+                            s_LogFolder = folder;
                         }
                     }
                 }
@@ -97,13 +100,14 @@ namespace WELLAVIO.Utils
                         {
                             // Si la propriété est encore non initialisée, on la renseigne avec le chemin
                             // de l'exécutable principal (ie. WELLAVIO (Release.exe))
-                            s_ApplicationPath = System.Windows.Forms.Application.StartupPath;
+                            string path = System.Windows.Forms.Application.StartupPath;
                             // The trailing separator allows plain concatenation, and
                             // MainConfig-based paths pass the separator test in XmlParameters.
-                            if (!s_ApplicationPath.EndsWith(Path.DirectorySeparatorChar.ToString()))
+                            if (!path.EndsWith(Path.DirectorySeparatorChar.ToString()))
                             {
-                                s_ApplicationPath += Path.DirectorySeparatorChar;
+                                path += Path.DirectorySeparatorChar;
                             }
+                            s_ApplicationPath = path;
                         }
                     }
                 }

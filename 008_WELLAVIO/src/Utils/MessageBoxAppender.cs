@@ -15,7 +15,7 @@ namespace WELLAVIO.Utils
         protected override void Append(LoggingEvent loggingEvent)
         {
             string caption = loggingEvent.Level.DisplayName + " - " + loggingEvent.LoggerName;
-            string text = loggingEvent.MessageObject.ToString();
+            string text = System.Convert.ToString(loggingEvent.MessageObject);
             MessageBoxButtons buttons = MessageBoxButtons.OK;
             text += "\n\nDo you want to request for help ?";
             // The YesNo buttons always replace OK, so every message asks about help.

@@ -78,12 +78,14 @@ namespace WELLAVIO.Utils
         {
             get
             {
-                // The name is fetched only once and then cached. An empty reply leaves it empty,
-                // so the next read asks again.
+                // The name is fetched only once and then cached. An empty or failed reply leaves
+                // it empty, so the next read asks again.
                 if (m_Name == string.Empty)
                 {
                     string url = ApiUrl + "&action=10";
                     m_Name = GetResponse(url, "rabbitName/text()");
+                    if (m_Name == API_UNREACHABLE)
+                        m_Name = string.Empty;
                 }
                 return m_Name;
             }
@@ -91,9 +93,8 @@ namespace WELLAVIO.Utils
 
         public bool SendText(string text)
         {
-            // The text is appended as it stands, without URL encoding, so characters such as '&'
-            // or '#' change the request.
-            string url = ApiUrl + "&tts=" + text;
+            // The text is URL-encoded, so characters such as '&' or '#' stay in the text.
+            string url = ApiUrl + "&tts=" + System.Uri.EscapeDataString(text);
             return MeansOk(GetResponse(url));
         }
 
@@ -105,8 +106,8 @@ namespace WELLAVIO.Utils
                 return false;
             }
 
-            // Stream URLs are joined with '|' into a single urlList parameter.
-            string url = StreamApiUrl + "&urlList=" + string.Join("|", streamUrls);
+            // Stream URLs are joined with '|' into a single URL-encoded urlList parameter.
+            string url = StreamApiUrl + "&urlList=" + System.Uri.EscapeDataString(string.Join("|", streamUrls));
             return MeansOk(GetResponse(url));
         }
 

@@ -60,14 +60,14 @@ namespace WELLAVIO.Utils
 
         public string GetAsString(string separator)
         {
-            // ASCII decoding turns any byte above 127 into '?'.
-            return Encoding.ASCII.GetString(GetAsBytes(separator));
+            // Decoded as UTF-8, the encoding that Add(string) stores.
+            return Encoding.UTF8.GetString(GetAsBytes(separator));
         }
 
         public void Add(string content)
         {
-            // Non-ASCII characters become '?' before they are stored.
-            Add(Encoding.ASCII.GetBytes(content));
+            // Stored as UTF-8, so accented text is kept.
+            Add(Encoding.UTF8.GetBytes(content));
         }
 
         public void Add(byte[] content)

@@ -19,8 +19,7 @@ namespace WELLAVIO.Utils
         public PluginsHelper(params string[] folders)
         {
             Folders = folders;
-            // Discovery runs in the constructor, so any folder in the list must exist or
-            // Directory.GetDirectories throws.
+            // Discovery runs in the constructor; a missing folder in the list is skipped.
             Refresh();
         }
 
@@ -35,7 +34,10 @@ namespace WELLAVIO.Utils
             var catalog = new AggregateCatalog();
             foreach (string folder in Folders)
             {
-                AddFolder(folder, catalog);
+                if (Directory.Exists(folder))
+                {
+                    AddFolder(folder, catalog);
+                }
             }
 
             // Add current folder
@@ -78,7 +80,7 @@ namespace WELLAVIO.Utils
 
             foreach (string folder in Folders)
             {
-                // Missing folders are skipped here, unlike in Refresh.
+                // Missing folders are skipped here, as in Refresh.
                 if(Directory.Exists( folder ))
                 {
                     FillDictionaryFromFolder(folder);
@@ -99,7 +101,16 @@ namespace WELLAVIO.Utils
             string[] assemblies = Directory.GetFiles(folder, "*.dll");
             foreach(string dll in assemblies)
             {
-                AssemblyCatalog assemblyCatalog = new AssemblyCatalog(dll);
+                AssemblyCatalog assemblyCatalog;
+                try
+                {
+                    assemblyCatalog = new AssemblyCatalog(dll);
+                }
+                catch (BadImageFormatException)
+                {
+                    // A native dll holds no plugin.
+                    continue;
+                }
                 foreach (ComposablePartDefinition partDef in assemblyCatalog.Parts)
                 {
                     foreach (ExportDefinition exportDef in partDef.ExportDefinitions)

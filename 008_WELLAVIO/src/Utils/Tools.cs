@@ -21,8 +21,7 @@ namespace WELLAVIO.Utils
             // A name with no extension gives an empty key. That empty key opens the HKCR root,
             // which has no "Content Type", so the default stays.
             string extension = Path.GetExtension(fileName).ToLower();
-            RegistryKey regKey = Registry.ClassesRoot.OpenSubKey(extension);
-
+            using (RegistryKey regKey = Registry.ClassesRoot.OpenSubKey(extension))
             if (regKey != null && regKey.GetValue("Content Type") != null)
                 outp = regKey.GetValue("Content Type").ToString();
 
@@ -40,7 +39,7 @@ namespace WELLAVIO.Utils
                     DateTime.Now.ToString("yyyy_MM_dd_HH_mm_ss") + ".zip"
                 );
 
-            ZipFile helpFile = new ZipFile(zipPath);
+            using (ZipFile helpFile = new ZipFile(zipPath))
             try
             {
                 // The full folder path is used as the path inside the archive, so entries keep the

@@ -4,8 +4,8 @@ namespace WELLAVIO.Utils
     using System.Security;
 
     /// <summary>
-    /// An XPath string built with string.Format. Each argument is XML-escaped before it is
-    /// inserted.
+    /// An XPath string built with string.Format. The quotes of each argument are escaped before it
+    /// is inserted.
     /// </summary>
     public class XPathQuery
     {
@@ -27,8 +27,8 @@ namespace WELLAVIO.Utils
             List<string> safeString = new List<string>(args.Length);
             foreach (string toSecure in args)
             {
-                // SecurityElement.Escape replaces < > & " ' with entities. For example, O'Neil
-                // becomes O&apos;Neil.
+                // Only the quotes are replaced with entities, since XPath reads < > & as they are
+                // and a quote would end the literal. For example, O'Neil becomes O&apos;Neil.
                 safeString.Add(this.SecureArgument(toSecure));
             }
             this.m_Query = string.Format(format, safeString.ToArray());
@@ -67,7 +67,7 @@ namespace WELLAVIO.Utils
 
         private string SecureArgument(string toSecure)
         {
-            return SecurityElement.Escape(toSecure);
+            return toSecure.Replace("'", "&apos;").Replace("\"", "&quot;");
         }
 
         #endregion Methods

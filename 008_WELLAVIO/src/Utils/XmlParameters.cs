@@ -41,13 +41,17 @@ namespace WELLAVIO.Utils
         {
             try
             {
-                // A load failure is logged and leaves the document empty, so a later
-                // DocumentElement access gets null.
+                // A load failure is logged and leaves an empty RootNode document, so later
+                // queries find nothing.
                 m_XmlDoc.Load(xmlStream);
             }
             catch (Exception e)
             {
                 Log.Error("XmlParameters creation from Stream failed", e);
+                if (m_XmlDoc.DocumentElement == null)
+                {
+                    m_XmlDoc.AppendChild(m_XmlDoc.CreateElement("RootNode"));
+                }
             }
         }
 
@@ -70,16 +74,17 @@ namespace WELLAVIO.Utils
             }
             catch (Exception e)
             {
-                // A missing file starts an empty document with "RootNode" as its root. Save
-                // creates the file later.
-                if (e is FileNotFoundException)
+                // A missing file, or one that can't be read, starts an empty document with
+                // "RootNode" as its root. Save creates the file later. Any error other than a
+                // missing file is logged.
+                if (!(e is FileNotFoundException))
+                {
+                    Log.Error("XmlParameters creation from file failed", e);
+                }
+                if (m_XmlDoc.DocumentElement == null)
                 {
                     XmlNode root = m_XmlDoc.CreateElement("RootNode");
                     m_XmlDoc.AppendChild(root);
-                }
-                else
-                {
-                    Log.Error("XmlParameters creation from file failed", e);
                 }
             }
 		}
@@ -362,12 +367,12 @@ namespace WELLAVIO.Utils
                                 string val = arg.Substring(equalIndex + 1);
                                 int valStart = 0;
                                 int valEnd = valStart;
-                                // A quoted value ends at the next quote. An unquoted value ends at
-                                // the first space or at the end of the string.
-                                if (val[0] == '\'')
+                                // A quoted value ends at the next same quote. An unquoted value ends
+                                // at the first space or at the end of the string.
+                                if (val[0] == '\'' || val[0] == '"')
                                 {
                                     valStart = 1;
-                                    valEnd = val.IndexOf('\'', valStart);
+                                    valEnd = val.IndexOf(val[0], valStart);
                                 }
                                 else
                                 {
@@ -385,6 +390,12 @@ namespace WELLAVIO.Utils
                             }
                         }
                     }
+                }
+                else
+                {
+                    // A missing text node is created, so its value can be set.
+                    node = node.AppendChild(m_XmlDoc.CreateTextNode(string.Empty));
+                    valueSet = true;
                 }
             }
             if(node != null)

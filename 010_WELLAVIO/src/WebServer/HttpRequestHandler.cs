@@ -58,8 +58,10 @@ namespace WELLAVIO.WebServer
             DirectoryInfo localDir = baseDir;
 
             // "/a/b/c.txt" splits into "", "a", "b", "c.txt": empty and "." tokens are skipped,
-            // and all but the last token must be existing directories.
+            // and all but the last token must be existing directories. A last ".." is walked as
+            // a folder too, so "/a/.." reads as "/a/../".
             string[] tokens = localPath.Split('/');
+            if (tokens[tokens.Length - 1] == "..") tokens = (localPath + "/").Split('/');
 
             for (int i = 0; i < tokens.Length - 1; i++)
             {
@@ -69,9 +71,9 @@ namespace WELLAVIO.WebServer
 
                 if (currentToken == "..")
                 {
-                    // Reference comparison: localDir only equals baseDir while no directory has
-                    // been entered, so ".." at the root is refused with 403.
-                    if (localDir == baseDir)
+                    // The paths are compared without their trailing separator, since Parent
+                    // gives a new object, so ".." at the root is refused with 403.
+                    if (localDir.FullName.TrimEnd(Path.DirectorySeparatorChar) == baseDir.FullName.TrimEnd(Path.DirectorySeparatorChar))
                     {
                         Log.WarnFormat("Trying to leave root. Requested path : '{0}'", TaskVirtualPath);
                         m_ParseResult = HttpStatusCode.Forbidden;

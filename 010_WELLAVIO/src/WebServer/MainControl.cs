@@ -164,7 +164,7 @@ namespace WELLAVIO.WebServer
                 return;
             }
             // The port is stored as decimal because NumericUpDown.Value is decimal, while FillForm
-            // reads it back as int; the designer limits it to the range 1 to 64535.
+            // reads it back as int; the designer limits it to the range 1 to 65535.
             Config.Set<decimal>("Port/@value", PortUpDown.Value);
             Config.Set<bool>("AutoStart/@value", AutoStartCheckBox.Checked);
             Config.Set<bool>("UPnP/@value", UPnPCheckBox.Checked);
@@ -269,8 +269,8 @@ namespace WELLAVIO.WebServer
                     // Only the first entry is read, so checking whether a folder can expand costs
                     // one directory read instead of a full listing; an empty folder shows no
                     // expand arrow.
-                    IEnumerator<FileSystemInfo> isEmptyDir = (x as DirectoryInfo).EnumerateFileSystemInfos().GetEnumerator();
-                    return isEmptyDir.MoveNext();
+                    using (IEnumerator<FileSystemInfo> isEmptyDir = (x as DirectoryInfo).EnumerateFileSystemInfos().GetEnumerator())
+                        return isEmptyDir.MoveNext();
                 }
                 return false;
             };
@@ -285,7 +285,7 @@ namespace WELLAVIO.WebServer
                 if (x is DirectoryInfo)
                     return "Folder";
                 else
-                    return null;
+                    return "File";
             };
             VirtualPathColumn.AspectToStringConverter = delegate(object x)
             {

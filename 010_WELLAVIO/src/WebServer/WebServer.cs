@@ -178,7 +178,7 @@ namespace WELLAVIO.WebServer {
 					m_HttpListener.Prefixes.Clear();
 				}
 
-				bool upnpException = false;
+				Exception upnpException = null;
 				// On ajoute le mappage pour le UPnP
 				int port = Config.Get( "Port/@value", 80 );
 				if( Config.Get( "UPnP/@value", true ) ) {
@@ -189,8 +189,8 @@ namespace WELLAVIO.WebServer {
 							mappings.Add( port, "TCP", port, LocalIPAddresses[0], true, "TasksHandler Web Server" );
 							m_AddedMapping = port;
 						}
-					} catch {
-						upnpException = true;
+					} catch( Exception e ) {
+						upnpException = e;
 					}
 				}
 
@@ -211,12 +211,12 @@ namespace WELLAVIO.WebServer {
 					Log.Fatal( "Cannot start web server : All specified ports are already used" );
 					return false;
 				} else {
-					if( upnpException ) {
-						Log.ErrorFormat( "Port {0} is already used ", port );
+					if( upnpException != null ) {
+						Log.Error( string.Format( "UPnP mapping of port {0} failed", port ), upnpException );
 					}
 					try {
 						m_HttpListener.Start();
-						ThreadPool.QueueUserWorkItem( ListenForRequest );
+						ThreadPool.QueueUserWorkItem( ListenForRequest, m_HttpListener );
 						Log.Info( "WebServer started" );
 						return true;
 					} catch( Exception e ) {
@@ -259,7 +259,8 @@ namespace WELLAVIO.WebServer {
 					if( m_LastIPCheck < DateTime.Now.AddMinutes( -10 ) ) {
 						m_LastIPCheck = DateTime.Now;
 						HttpWebRequest req = ( HttpWebRequest )WebRequest.Create( @"http://checkip.dyndns.org" );
-						HttpWebResponse resp = ( HttpWebResponse )req.GetResponse();
+						// Disposing the response also closes its stream when reading fails.
+						using( HttpWebResponse resp = ( HttpWebResponse )req.GetResponse() )
 						if( resp.StatusCode == HttpStatusCode.OK ) {
 							StreamReader reader = new StreamReader( resp.GetResponseStream() );
 							string body = reader.ReadToEnd();
@@ -269,7 +270,6 @@ namespace WELLAVIO.WebServer {
 								m_PublicIPAddress = match.Value;
 							}
 						}
-						resp.Close();
 
 						Config.Set<long>( "PublicIP/@lastcheck", m_LastIPCheck.Ticks );
 						Config.Set<string>( "PublicIP/@value", m_PublicIPAddress );
@@ -331,16 +331,18 @@ namespace WELLAVIO.WebServer {
 		/// </summary>
 		/// <param name="stateInfo"></param>
 		private void ListenForRequest( object stateInfo ) {
+			// The listener this thread was started for: after a restart the field holds a new one.
+			HttpListener listener = ( HttpListener )stateInfo;
 			LogicalThreadContext.Properties[ "ContextId" ] = "NoContext";
 			Log.Debug( "ListenForRequest thread started" );
 			try {
 				while( true ) {
-					HttpListenerContext ctx = m_HttpListener.GetContext();
+					HttpListenerContext ctx = listener.GetContext();
 					ThreadPool.QueueUserWorkItem( HandleIncomingRequest, ctx );
 				}
 			} catch( Exception e ) {
 				if( e is System.Net.HttpListenerException ) {
-					m_HttpListener.Abort();
+					listener.Abort();
 				} else {
 					Log.Fatal( "Exception while listening for requests", e );
 				}

@@ -31,7 +31,7 @@ namespace WELLAVIO.TasksHandler.TaskPlugins
 		{
 			Log.Debug("Start processing task");
 			Output.Add(m_ErrorMessage);
-			Output.MimeType = "html/text";
+			Output.MimeType = "text/html";
 			Log.Info("Message Task processed successfully");
 			return true;
 		}

@@ -93,14 +93,16 @@ namespace WELLAVIO.TasksHandler.Utils
         {
             get
             {
-                // The name is fetched once and then cached. An empty reply leaves the cache empty,
-                // so the next read asks the API again.
+                // The name is fetched once and then cached. An empty or failed reply leaves the
+                // cache empty, so the next read asks the API again.
                 if (m_Name == String.Empty)
                 {
                     // cmd : 10
                     String url = ApiUrl + "&action=10";
 
                     m_Name = GetResponse(url, "rabbitName/text()");
+                    if (m_Name == API_UNREACHABLE)
+                        m_Name = String.Empty;
                 }
 
                 return m_Name;
@@ -113,7 +115,7 @@ namespace WELLAVIO.TasksHandler.Utils
         {
             // &tts=nouvelle%20vidéo%20!
 
-            String url = ApiUrl + "&tts=" + text;
+            String url = ApiUrl + "&tts=" + Uri.EscapeDataString(text);
 
             return MeansOk(GetResponse(url));
         }
@@ -124,8 +126,9 @@ namespace WELLAVIO.TasksHandler.Utils
             if (streamUrls == null || streamUrls.Length == 0)
                 return false;
            
-            // Stream URLs are joined with '|' into one urlList parameter, for example "a|b".
-            String url = StreamApiUrl + "&urlList=" + String.Join("|", streamUrls);
+            // Stream URLs are joined with '|' into one URL-encoded urlList parameter, for example
+            // "a|b".
+            String url = StreamApiUrl + "&urlList=" + Uri.EscapeDataString(String.Join("|", streamUrls));
 
             return MeansOk(GetResponse(url));
         }
@@ -152,6 +155,8 @@ namespace WELLAVIO.TasksHandler.Utils
 
                 Stream respStream = resp.GetResponseStream();
                 m_ResponseReader = new XmlParameters(respStream);
+                // The reply is read: closing it frees the connection for the next call.
+                resp.Close();
             }
 
             // A missing node yields an empty string, which MeansOk also treats as failure.

@@ -90,9 +90,8 @@ namespace WELLAVIO.TasksHandler.Utils
 		/// <returns></returns>
 		public String GetAsString(String separator)
 		{
-			// Decoding is ASCII, so bytes above 127 in added binary content do not come back as
-			// their original characters.
-			return Encoding.ASCII.GetString(GetAsBytes(separator));
+			// Decoding is UTF-8, the encoding that Add(String) stores.
+			return Encoding.UTF8.GetString(GetAsBytes(separator));
 		}
 
 		/// <summary>
@@ -102,9 +101,8 @@ namespace WELLAVIO.TasksHandler.Utils
 		/// <returns></returns>
 		public void Add(String content)
 		{
-			// ASCII encoding turns every non-ASCII character into '?', so accented text is altered
-			// before it is stored.
-			Add(Encoding.ASCII.GetBytes(content));
+			// UTF-8 keeps accented text as it is.
+			Add(Encoding.UTF8.GetBytes(content));
 		}
 
 		/// <summary>

@@ -30,8 +30,7 @@ namespace WELLAVIO.TasksHandler.Utils
 
             Folders = folders;
 
-            // Composition runs in the constructor, so every folder must exist;
-            // Directory.GetDirectories throws for a missing one.
+            // Composition runs in the constructor; a missing folder is skipped.
             Refresh();
 
             Log.DebugFormat("Created for folders {0}", String.Join(" ; ", folders));
@@ -52,7 +51,8 @@ namespace WELLAVIO.TasksHandler.Utils
 
             // Build catalog with dll in folders and subfolders
             foreach (string folder in Folders)
-                AddFolder(folder, catalog);
+                if (Directory.Exists(folder))
+                    AddFolder(folder, catalog);
 
             // Add the main app
             catalog.Catalogs.Add(new DirectoryCatalog(MainConfig.ApplicationPath));
@@ -100,7 +100,7 @@ namespace WELLAVIO.TasksHandler.Utils
 
             foreach (String folder in Folders)
             {
-                // Unlike AddFolder, missing folders are skipped here.
+                // Missing folders are skipped here, as in Refresh.
                 if (Directory.Exists(folder))
                     FillDictionaryFromFolder(folder);
             }
@@ -120,7 +120,16 @@ namespace WELLAVIO.TasksHandler.Utils
 
             foreach (string file in Directory.GetFiles(folder, "*.dll"))
             {
-                AssemblyCatalog catalog = new AssemblyCatalog(file);
+                AssemblyCatalog catalog;
+                try
+                {
+                    catalog = new AssemblyCatalog(file);
+                }
+                catch (BadImageFormatException)
+                {
+                    // A native dll holds no plugin.
+                    continue;
+                }
 
                 foreach (ComposablePartDefinition partDef in catalog.Parts)
                     foreach (ExportDefinition exportDef in partDef.ExportDefinitions)

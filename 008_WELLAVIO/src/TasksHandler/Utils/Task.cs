@@ -67,6 +67,7 @@ namespace WELLAVIO.TasksHandler.Utils
                     this.SaveState();
 
                     this.m_FullPath = value;
+                    this.m_Temp = null;
                 }
             }
         }
@@ -88,11 +89,12 @@ namespace WELLAVIO.TasksHandler.Utils
             {
                 if (value != m_Name)
                 {
-                    // Only the name field changes here; FullPath is not rebuilt from it, so the
-                    // move uses whatever FullPath already holds.
+                    // FullPath is rebuilt from the new name, so the move goes from the old path
+                    // to the new one.
                     this.SaveState();
 
                     this.m_Name = value;
+                    this.FullPath = Path.Combine(this.Folder, value + "." + this.Type);
 
                     // Runs only when the value differs, so assigning the same name never touches
                     // the disk.
@@ -109,7 +111,7 @@ namespace WELLAVIO.TasksHandler.Utils
             get
             {
                 if (String.IsNullOrEmpty(m_Type))
-                    m_Type = Path.GetExtension(FullPath).Remove(0, 1);
+                    m_Type = Path.GetExtension(FullPath).TrimStart('.');
 
                 return m_Type;
             }
@@ -135,6 +137,7 @@ namespace WELLAVIO.TasksHandler.Utils
                     this.SaveState();
 
                     m_Folder = value;
+                    this.FullPath = Path.Combine(value, this.Name + "." + this.Type);
 
                     this.MoveContent();
                 }
@@ -148,8 +151,7 @@ namespace WELLAVIO.TasksHandler.Utils
         {
             get
             {
-                // Computed once and cached, so later path changes do not update this flag unless
-                // the setter runs.
+                // Computed once and cached until FullPath changes.
                 if (!m_Temp.HasValue)
                     m_Temp = FullPath.StartsWith(MainConfig.TempFolder);
 
@@ -166,8 +168,8 @@ namespace WELLAVIO.TasksHandler.Utils
 
                 Folder = value ? MainConfig.TempFolder : MainConfig.TasksFolder;
 
-                // Folder already moves content when it changes, so this second move usually finds
-                // the paths equal and does nothing.
+                // Folder already moves content when it changes, so this second move finds the old
+                // file gone and does nothing.
                 if (Folder != previousFolder)
                     this.MoveContent();
             }

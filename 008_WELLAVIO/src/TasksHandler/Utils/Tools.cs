@@ -20,8 +20,7 @@ namespace WELLAVIO.TasksHandler.Utils
                 // A name without an extension makes OpenSubKey receive an empty key, and the
                 // result falls back to application/unknown.
                 string ext = Path.GetExtension(fileName).ToLower();
-                Microsoft.Win32.RegistryKey regKey = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(ext);
-
+                using (Microsoft.Win32.RegistryKey regKey = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(ext))
                 if (regKey != null && regKey.GetValue("Content Type") != null)
                     mimeType = regKey.GetValue("Content Type").ToString();
             }
@@ -41,8 +40,7 @@ namespace WELLAVIO.TasksHandler.Utils
             // file.
             string fileName = System.IO.Path.Combine(MainConfig.TempFolder, DateTime.Now.ToString("yyyy_MM_dd_HH_mm_ss") + ".zip");
 
-            ZipFile zip = new ZipFile(fileName);
-
+            using (ZipFile zip = new ZipFile(fileName))
             try
             {
                 zip.AddDirectory(MainConfig.ConfigFolder, MainConfig.ConfigFolder);

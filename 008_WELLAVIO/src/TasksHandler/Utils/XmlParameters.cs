@@ -20,13 +20,15 @@ namespace WELLAVIO.TasksHandler.Utils
             // load xml doc from stream
             try
             {
-                // A load failure is only logged. The document stays empty, so the later
-                // DocumentElement queries throw NullReferenceException.
+                // A load failure is logged and leaves an empty RootNode document, so later
+                // queries find nothing.
                 m_XmlDoc.Load(xmlStream);
             }
             catch (Exception ex)
             {
                 Log.Error("XmlParameters creation from Stream failed", ex);
+                if (m_XmlDoc.DocumentElement == null)
+                    m_XmlDoc.AppendChild(m_XmlDoc.CreateElement("RootNode"));
             }
         }
 		#endregion _CTOR_
@@ -61,17 +63,17 @@ namespace WELLAVIO.TasksHandler.Utils
 			}
 			catch (Exception ex)
 			{
-				// A missing file starts an empty RootNode document, and Save creates the file. Any
-				// other load error is logged and leaves the document empty.
-				if (ex is System.IO.FileNotFoundException)
+				// A missing file, or one that can't be read, starts an empty RootNode document, and
+				// Save creates the file. Any error other than a missing file is logged.
+				if (!(ex is System.IO.FileNotFoundException))
+                    Log.Error("XmlParameters creation from file failed - File Path is " + FilePath, ex);
+				if (m_XmlDoc.DocumentElement == null)
 				{
 					// create the file with <RootNode /> as only node
 					// the document may be saved later with 'Save'
 					XmlNode root = m_XmlDoc.CreateElement("RootNode");
 					m_XmlDoc.AppendChild(root);
 				}
-                else
-                    Log.Error("XmlParameters creation from file failed - File Path is " + FilePath, ex);
 			}
 		}
 
@@ -338,13 +340,13 @@ namespace WELLAVIO.TasksHandler.Utils
                                     int begin = 0;
                                     int end = 0;
 
-                                    // A quoted value ends at the next quote, and an unquoted one
-                                    // ends at a space or at the end. For example, "a='x' and "
+                                    // A quoted value ends at the next same quote, and an unquoted
+                                    // one ends at a space or at the end. For example, "a='x' and "
                                     // gives x.
-                                    if (attrValue[0] == '\'')
+                                    if (attrValue[0] == '\'' || attrValue[0] == '"')
                                     {
                                         begin = 1;
-                                        end = attrValue.IndexOf('\'', begin);
+                                        end = attrValue.IndexOf(attrValue[0], begin);
                                     }
                                     else
                                         end = attrValue.IndexOf(' ');
@@ -360,6 +362,12 @@ namespace WELLAVIO.TasksHandler.Utils
                                 }
                             }
                         }
+                    }
+                    else
+                    {
+                        // A missing text node is created, so its value can be set
+                        helpNode = helpNode.AppendChild(m_XmlDoc.CreateTextNode(string.Empty));
+                        urlMustBeReplaced = true;
                     }
                 }
 
@@ -403,8 +411,7 @@ namespace WELLAVIO.TasksHandler.Utils
         #region Persistence
         public Boolean Save()
         {
-            // Returns false only when there is no file path. A failed write is logged yet still
-            // returns true.
+            // Returns false when there is no file path or the write fails, which is logged.
             if (FilePath == String.Empty)
                 return false;
 
@@ -415,6 +422,7 @@ namespace WELLAVIO.TasksHandler.Utils
             catch (Exception ex)
             {
                 Log.Error("Save(" + FilePath + ") : Exception occured", ex);
+                return false;
             }
 
             return true;

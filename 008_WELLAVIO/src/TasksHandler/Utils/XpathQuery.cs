@@ -5,7 +5,8 @@ using System.Security;
 namespace WELLAVIO.TasksHandler.Utils
 {
     /// <summary>
-    /// Builds an XPath from a format string, XML-escaping each argument before it is inserted.
+    /// Builds an XPath from a format string, escaping the quotes of each argument before it is
+    /// inserted.
     /// </summary>
     public class XPathQuery
     {
@@ -27,8 +28,9 @@ namespace WELLAVIO.TasksHandler.Utils
 
         #region Constructors
         /// <summary>
-        /// Only the arguments are escaped, never the format. For example, an argument of a'b
-        /// becomes a&amp;apos;b, so a quote in a value cannot end a quoted literal in the format.
+        /// Only the arguments are escaped, never the format, and only their quotes, since XPath
+        /// reads &lt; &gt; &amp; as they are. For example, an argument of a'b becomes a&amp;apos;b,
+        /// so a quote in a value cannot end a quoted literal in the format.
         /// </summary>
         public XPathQuery(string format, params string[] args)
         {
@@ -43,7 +45,7 @@ namespace WELLAVIO.TasksHandler.Utils
         #region Private Methods
         private string SecureArgument(string toSecure)
         {
-            return SecurityElement.Escape(toSecure);
+            return toSecure.Replace("'", "&apos;").Replace("\"", "&quot;");
         }
         #endregion Private Methods
 

@@ -84,8 +84,8 @@ namespace WELLAVIO.TasksHandler.InterfacePlugins.DefaultGUI
         private void CreateTaskBtn_Click(object sender, EventArgs e)
         {
             Log.Debug("Create Task Button clicked");
-            CreateTaskWindow frm = new CreateTaskWindow();
-            frm.ShowDialog(this);
+            using (CreateTaskWindow frm = new CreateTaskWindow())
+                frm.ShowDialog(this);
         }
 
         #endregion
@@ -286,7 +286,7 @@ namespace WELLAVIO.TasksHandler.InterfacePlugins.DefaultGUI
                 return;
 
             Log.DebugFormat("Creating Task From Plugin '{0}'", metadata.PluginName);
-            CreateTaskWindow frm = new CreateTaskWindow(metadata);
+            using (CreateTaskWindow frm = new CreateTaskWindow(metadata))
             if (frm.ShowDialog(this) == DialogResult.OK)
             {
                 FillTasksList();
@@ -599,7 +599,7 @@ namespace WELLAVIO.TasksHandler.InterfacePlugins.DefaultGUI
 
             try
             {
-                CreateTaskWindow frm = new CreateTaskWindow(metadata, task);
+                using (CreateTaskWindow frm = new CreateTaskWindow(metadata, task))
                 if (frm.ShowDialog(this) != DialogResult.OK)
                     Log.Debug("Edit task cancelled");
                 else

@@ -88,9 +88,9 @@ namespace WELLAVIO.TasksHandler.InterfacePlugins.WebServer
                     if (decodedRequest != null)
                     {
                         RequestHeader = decodedRequest;
-                        // A password containing ':' gives more than two parts and is refused, so
-                        // neither field may contain a colon.
-                        string[] splitRequest = RequestHeader.Split(new char[] { ':' });
+                        // Split at the first ':' only, so the password may contain a colon; the
+                        // user name may not.
+                        string[] splitRequest = RequestHeader.Split(new char[] { ':' }, 2);
                         if (splitRequest.Length == 2)
                         {
                             user = splitRequest[0];

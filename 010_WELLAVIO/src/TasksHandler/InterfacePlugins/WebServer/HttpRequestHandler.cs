@@ -52,16 +52,23 @@ namespace WELLAVIO.TasksHandler.InterfacePlugins.WebServer
         {
             var curDir = new DirectoryInfo(MainConfig.TasksFolder);
 
-            // Paths under the temporary virtual directory resolve against the temp folder; every
-            // other path resolves against the tasks folder.
-            if (TaskVirtualPath.StartsWith(m_TmpVirtualDir))
+            // Paths under the temporary virtual directory resolve against the temp folder, the
+            // directory standing for the folder itself; every other path resolves against the
+            // tasks folder.
+            var localPath = TaskVirtualPath;
+            if (TaskVirtualPath.StartsWith(m_TmpVirtualDir + "/"))
+            {
                 curDir = new DirectoryInfo(MainConfig.TempFolder);
+                localPath = TaskVirtualPath.Remove(0, m_TmpVirtualDir.Length);
+            }
 
             // The starting folder is the lowest ".." may reach, so requests cannot walk above it.
             var rootDir = curDir;
-            var tokens = TaskVirtualPath.Split('/');
+            var tokens = localPath.Split('/');
             // All tokens but the last are folders; the last is the file name, which may be empty
-            // when the path ends with '/'.
+            // when the path ends with '/'. A last ".." is walked as a folder, as "/a/../" is.
+            if (tokens[tokens.Length - 1] == "..")
+                tokens = (localPath + "/").Split('/');
             for(int i = 0 ; i < tokens.Length - 1; ++i)
             {
                 var token = tokens[i];

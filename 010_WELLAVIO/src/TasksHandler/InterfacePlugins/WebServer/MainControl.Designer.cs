@@ -370,7 +370,7 @@ namespace WELLAVIO.TasksHandler.InterfacePlugins.WebServer {
             // 
             this.PortUpDown.Location = new System.Drawing.Point(72, 19);
             this.PortUpDown.Maximum = new decimal(new int[] {
-            64535,
+            65535,
             0,
             0,
             0});

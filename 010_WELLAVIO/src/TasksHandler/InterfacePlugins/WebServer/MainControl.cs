@@ -151,6 +151,7 @@ namespace WELLAVIO.TasksHandler.InterfacePlugins.WebServer {
 
             PortUpDown.Value = Config.Get<int>("Port/@value", 80);
             AutoStartCheckBox.Checked = Config.Get<bool>("AutoStart/@value", false);
+            UPnPCheckBox.Checked = Config.Get<bool>("UPnP/@value", true);
             DomainNameCheckbox.Checked = Config.Get<bool>("DomainName/@enabled", false);
             DomainNameEdit.Text = Config.Get<string>("DomainName/@value", string.Empty);
             // If the config holds no default file names, index.html and index.htm are used.
@@ -201,6 +202,7 @@ namespace WELLAVIO.TasksHandler.InterfacePlugins.WebServer {
 
                 Config.Set<decimal>("Port/@value", PortUpDown.Value);
                 Config.Set<bool>("AutoStart/@value", AutoStartCheckBox.Checked);
+                Config.Set<bool>("UPnP/@value", UPnPCheckBox.Checked);
                 Config.Set<bool>("DomainName/@enabled", DomainNameCheckbox.Checked);
                 Config.Set<string>("DomainName/@value", DomainNameEdit.Text);
                 Config.SetMultiple("DefaultFiles/Name/@value", DefaultFilesEdit.Lines);
@@ -299,8 +301,8 @@ namespace WELLAVIO.TasksHandler.InterfacePlugins.WebServer {
 
                 // Only the first entry is requested, so checking whether a node can expand does
                 // not list a whole large folder.
-                var subs = (x as DirectoryInfo).EnumerateFileSystemInfos().GetEnumerator();
-                return subs.MoveNext();
+                using (var subs = (x as DirectoryInfo).EnumerateFileSystemInfos().GetEnumerator())
+                    return subs.MoveNext();
             };
 
             TreeListView.ChildrenGetterDelegate children = null;
@@ -312,7 +314,7 @@ namespace WELLAVIO.TasksHandler.InterfacePlugins.WebServer {
             imgGetter = x => {
                 if(x is DirectoryInfo)
                     return "Folder";
-                return null;
+                return "File";
             };
 
             TasksOLV.CanExpandGetter = canExpand;

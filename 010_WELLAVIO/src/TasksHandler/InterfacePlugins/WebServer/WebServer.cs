@@ -249,7 +249,7 @@ namespace WELLAVIO.TasksHandler.InterfacePlugins.WebServer
                     // The accept loop runs on a pool thread, so Start returns as soon as the
                     // listener is open.
                     m_HttpListener.Start();
-                    ThreadPool.QueueUserWorkItem(new WaitCallback(ListenForRequest));
+                    ThreadPool.QueueUserWorkItem(new WaitCallback(ListenForRequest), m_HttpListener);
                     Log.Info("WebServer started");
                     return true;
                 }
@@ -313,7 +313,8 @@ namespace WELLAVIO.TasksHandler.InterfacePlugins.WebServer
                     HttpWebRequest automaticIPRequest = (HttpWebRequest)WebRequest.Create("http://checkip.dyndns.org");
                     // A network failure here throws out of the getter; the check time was already
                     // updated, so the next attempt waits ten minutes.
-                    HttpWebResponse automaticIPResponse = (HttpWebResponse)automaticIPRequest.GetResponse();
+                    // Disposing the response also closes its stream when reading fails.
+                    using (HttpWebResponse automaticIPResponse = (HttpWebResponse)automaticIPRequest.GetResponse())
                     if (automaticIPResponse.StatusCode == HttpStatusCode.OK)
                     {
                         StreamReader streamReader = new StreamReader(automaticIPResponse.GetResponseStream());
@@ -324,7 +325,6 @@ namespace WELLAVIO.TasksHandler.InterfacePlugins.WebServer
                         if (match.Success)
                             m_PublicIPAddress = match.Value;
                     }
-                    automaticIPResponse.Close();
                     //Store ip cache
                     Config.Set("PublicIP/@lastcheck", m_LastIPCheck.Ticks);
                     Config.Set("PublicIP/@value", m_PublicIPAddress);
@@ -391,6 +391,8 @@ namespace WELLAVIO.TasksHandler.InterfacePlugins.WebServer
         /// <param name="stateInfo">Object needed for CallBack delegate</param>
         private void ListenForRequest(Object stateInfo)
         {
+            // The listener this thread was started for: after a restart the field holds a new one.
+            HttpListener listener = (HttpListener)stateInfo;
             // Tags all log lines from the accept loop so they can be told apart from request
             // threads.
             log4net.LogicalThreadContext.Properties["ContextId"] = "Thread_ListenForRequest";
@@ -401,7 +403,7 @@ namespace WELLAVIO.TasksHandler.InterfacePlugins.WebServer
                 {
                     // Blocks until a request arrives; Stop makes this throw HttpListenerException,
                     // which ends the loop.
-                    HttpListenerContext context = m_HttpListener.GetContext();
+                    HttpListenerContext context = listener.GetContext();
                     Log.DebugFormat("New request received from ip {0} : {1}", context.Request.RemoteEndPoint.Address.ToString(), HttpUtility.HtmlEncode(context.Request.RawUrl));
                     // Each request is handled on its own pool thread, so handlers run
                     // concurrently.
@@ -411,7 +413,7 @@ namespace WELLAVIO.TasksHandler.InterfacePlugins.WebServer
             catch (Exception ex)
             {
                 if (ex is HttpListenerException)
-                    m_HttpListener.Abort();
+                    listener.Abort();
                 else
                     Log.Fatal("Exception while listening for requests", ex);
             }
@@ -443,7 +445,7 @@ namespace WELLAVIO.TasksHandler.InterfacePlugins.WebServer
                 if (ipTest)
                 {
                     // Any type value other than "allow" is treated as a deny list.
-                    ipFilter = (Config.Get("IPFilters/@type", "allow") == "allow" ? SecurityChecker.FilterMode.Allow : SecurityChecker.FilterMode.Deny);
+                    ipFilter = (Config.Get("IPFilters/@type", "allow") == "allow" ? SecurityChecker.FilterMode.Accept : SecurityChecker.FilterMode.Refuse);
                     ipList = Config.GetMultiple("IPFilters/IP/@value", new string[0]);
                 }
 
@@ -489,10 +491,10 @@ namespace WELLAVIO.TasksHandler.InterfacePlugins.WebServer
                     Stream output = context.Response.OutputStream;
                     try
                     {
+                        // Set before the body: closing the stream sends the response.
+                        context.Response.StatusCode = (int)handler.Result;
                         output.Write(buffer, 0, buffer.Length);
                         output.Close();
-                        // Set after the body has been written.
-                        context.Response.StatusCode = (int)handler.Result;
                         Log.Debug("Response sent to browser");
                     }
                     catch (Exception ex)
