@@ -1,7 +1,6 @@
 namespace WELLAVIO.Utils
 {
     using System.Collections.Generic;
-    using System.Security;
 
     /// <summary>
     /// An XPath string built with string.Format. The quotes of each argument are escaped before it
