@@ -346,9 +346,9 @@ namespace WELLAVIO.Utils
                 else if( splitElts[i] != "text()" )
                 {
                     string[] srcEltAndArgs = splitElts[i].Split('[');
-                    string loclEltName = srcEltAndArgs[0];
+                    string eltName = srcEltAndArgs[0];
 
-                    XmlNode xmlNode = m_XmlDoc.CreateElement(loclEltName);
+                    XmlNode xmlNode = m_XmlDoc.CreateElement(eltName);
                     node = node.AppendChild(xmlNode);
                     valueSet = true;
 

@@ -285,7 +285,7 @@ namespace WELLAVIO.TasksHandler.Utils
             {
                 // A splitting on '/' breaks paths containing '//' or a '/' inside a predicate.
                 string[] splittedPath = xPath.ToString().Split('/');
-                bool urlMustBeReplaced = false;
+                bool valueMustBeSet = false;
 
                 XmlElement lastExistingNode = m_XmlDoc.DocumentElement;
                 XmlNode helpNode = lastExistingNode;
@@ -311,7 +311,7 @@ namespace WELLAVIO.TasksHandler.Utils
                         string attribute = splittedPath[i].Substring(1);
                         XmlAttribute attributeToAdd = m_XmlDoc.CreateAttribute(attribute);
                         helpNode = helpNode.Attributes.Append(attributeToAdd);
-                        urlMustBeReplaced = true;
+                        valueMustBeSet = true;
                     }
                     else if (splittedPath[i] != "text()")
                     {
@@ -322,7 +322,7 @@ namespace WELLAVIO.TasksHandler.Utils
 
                         XmlNode nodeToAdd = m_XmlDoc.CreateElement(nodeName);
                         helpNode = helpNode.AppendChild(nodeToAdd);
-                        urlMustBeReplaced = true;
+                        valueMustBeSet = true;
 
                         // Il y a peut être des attributs pour ce node
                         if (nodeAttrs.Length == 2)
@@ -367,7 +367,7 @@ namespace WELLAVIO.TasksHandler.Utils
                     {
                         // A missing text node is created, so its value can be set
                         helpNode = helpNode.AppendChild(m_XmlDoc.CreateTextNode(string.Empty));
-                        urlMustBeReplaced = true;
+                        valueMustBeSet = true;
                     }
                 }
 
@@ -377,19 +377,19 @@ namespace WELLAVIO.TasksHandler.Utils
                     // If every step already existed, the matching element is cloned before itself
                     // and the original gets the new value. So Add keeps the old node and appends a
                     // sibling.
-                    if (!urlMustBeReplaced)
+                    if (!valueMustBeSet)
                     {
                         // Le noeud existait déjà, on copie cette branche juste avant pour la préserver
                         if (lastExistingNode != null)
                         {
                             XmlElement copiedElement = (XmlElement)lastExistingNode.CloneNode(true);
                             lastExistingNode.ParentNode.InsertBefore(copiedElement, lastExistingNode);
-                            urlMustBeReplaced = true;
+                            valueMustBeSet = true;
                         }
                     }
 
                     // Et on change sa valeur
-                    if (urlMustBeReplaced)
+                    if (valueMustBeSet)
                     {
                         XmlNode node = helpNode as XmlNode;
                         node.Value = value;

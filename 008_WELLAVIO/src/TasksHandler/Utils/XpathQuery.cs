@@ -33,11 +33,11 @@ namespace WELLAVIO.TasksHandler.Utils
         /// </summary>
         public XPathQuery(string format, params string[] args)
         {
-            List<String> args2 = new List<string>(args.Length);
+            List<String> safeArgs = new List<string>(args.Length);
             foreach (string arg in args)
-                args2.Add(SecureArgument(arg));
+                safeArgs.Add(SecureArgument(arg));
 
-            m_Query = string.Format(format, args2.ToArray());
+            m_Query = string.Format(format, safeArgs.ToArray());
         }
         #endregion Constructors
 

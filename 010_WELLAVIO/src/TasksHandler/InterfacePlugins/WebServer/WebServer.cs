@@ -221,16 +221,16 @@ namespace WELLAVIO.TasksHandler.InterfacePlugins.WebServer
                 }
                 //Prefix management
                 bool externalAccess = Config.Get("AllowExternalRequests/@value", false);
-                List<string> loaclAddresses = new List<string>() { "127.0.0.1", "localhost" };
-                loaclAddresses.AddRange(LocalIPAddresses);
+                List<string> localAddresses = new List<string>() { "127.0.0.1", "localhost" };
+                localAddresses.AddRange(LocalIPAddresses);
                 if (externalAccess)
                 {
-                    loaclAddresses.Clear();
+                    localAddresses.Clear();
                     // "*" replaces every specific address so requests to any host name on the port
                     // are accepted.
-                    loaclAddresses.Add("*");
+                    localAddresses.Add("*");
                 }
-                foreach (string address in loaclAddresses)
+                foreach (string address in localAddresses)
                     m_HttpListener.Prefixes.Add(string.Format("http://{0}:{1}/", address, port));
 
                 //Warning log if the port is already used
