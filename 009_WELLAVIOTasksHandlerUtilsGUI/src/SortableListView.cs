@@ -38,13 +38,9 @@ namespace WELLAVIO.UtilsGUI
 
             public int Compare(Object x, Object y)
             {
-                int result = -1;
-
                 // Every row needs a sub-item at the clicked column index, or the indexer throws.
-                result = String.Compare(((ListViewItem)x).SubItems[m_Column].Text,
+                return String.Compare(((ListViewItem)x).SubItems[m_Column].Text,
                     ((ListViewItem)y).SubItems[m_Column].Text);
-
-                return result;
             }
         }
     }

@@ -391,8 +391,7 @@ namespace WELLAVIO.TasksHandler.Utils
                     // Et on change sa valeur
                     if (valueMustBeSet)
                     {
-                        XmlNode node = helpNode as XmlNode;
-                        node.Value = value;
+                        helpNode.Value = value;
                     }
                 }
                 else

@@ -132,7 +132,7 @@ namespace WELLAVIO.TasksHandler.InterfacePlugins.WebServer
             {
                 // The mapping is removed through a new UPnP object; m_AddedMapping is reset only
                 // when the router collection was reachable.
-                UPnPNAT upnpnat = new UPnPNAT() as UPnPNAT;
+                UPnPNAT upnpnat = new UPnPNAT();
                 IStaticPortMappingCollection splist = upnpnat.StaticPortMappingCollection;
                 if (splist != null)
                 {
@@ -150,7 +150,7 @@ namespace WELLAVIO.TasksHandler.InterfacePlugins.WebServer
             {
                 // Queries the router on every read, so this can be slow and should not be polled
                 // often.
-                UPnPNAT upnpnat = new UPnPNAT() as UPnPNAT;
+                UPnPNAT upnpnat = new UPnPNAT();
                 IStaticPortMappingCollection splist = upnpnat.StaticPortMappingCollection;
                 return (splist != null);
             }
@@ -204,7 +204,7 @@ namespace WELLAVIO.TasksHandler.InterfacePlugins.WebServer
                 {
                     try
                     {
-                        UPnPNAT upnpnat = new UPnPNAT() as UPnPNAT;
+                        UPnPNAT upnpnat = new UPnPNAT();
                         IStaticPortMappingCollection splist = upnpnat.StaticPortMappingCollection;
                         if (splist != null)
                         {
