@@ -100,8 +100,6 @@ namespace WELLAVIO.DefaultGUI
 
         public void FillPluginsList()
         {
-            DateTime start = DateTime.Now;
-
             PluginsLV.Items.Clear();
             // Pairs an extension list with a plugin name so an editor plugin can be merged into
             // the row of the handler plugin with the same pair. Only the first handler for each
@@ -167,8 +165,6 @@ namespace WELLAVIO.DefaultGUI
             }
 
             #endregion
-
-            double end = DateTime.Now.Subtract(start).TotalMilliseconds;
 
             foreach (ColumnHeader col in PluginsLV.Columns)
             {
@@ -289,14 +285,11 @@ namespace WELLAVIO.DefaultGUI
         public void FillTasksList()
         {
             TasksLV.Items.Clear();
-            DateTime start = DateTime.Now;
 
             // Tasks folder first, then the temporary folder; because duplicates are skipped by
             // path, the first scan decides which entry is kept.
             FillTasksListFromFolder(new DirectoryInfo(MainConfig.TasksFolder));
             FillTasksListFromFolder(new DirectoryInfo(MainConfig.TempFolder));
-
-            double end = DateTime.Now.Subtract(start).TotalMilliseconds;
 
             foreach (ColumnHeader col in TasksLV.Columns)
             {

@@ -16,10 +16,8 @@ namespace WELLAVIO.Utils
         {
             string caption = loggingEvent.Level.DisplayName + " - " + loggingEvent.LoggerName;
             string text = System.Convert.ToString(loggingEvent.MessageObject);
-            MessageBoxButtons buttons = MessageBoxButtons.OK;
+            MessageBoxButtons buttons = MessageBoxButtons.YesNo;
             text += "\n\nDo you want to request for help ?";
-            // The YesNo buttons always replace OK, so every message asks about help.
-            buttons = MessageBoxButtons.YesNo;
             DialogResult result = MessageBox.Show(text, caption, buttons);
 
             if (result == DialogResult.Yes)
